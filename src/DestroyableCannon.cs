@@ -1,0 +1,35 @@
+using UnityEngine;
+
+public class DestroyableCannon : MonoBehaviour
+{
+    public MonoBehaviour[] disabledStuff;
+
+    public GameObject smokeParticlePrefab;
+
+	// Use this for initialization
+	void Start ()
+	{
+	
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+	
+	}
+
+    public void ApplyExplosionEffect()
+    {
+        foreach (MonoBehaviour monoBehaviour in disabledStuff)
+        {
+            monoBehaviour.enabled = false;             
+        }
+
+        GameObject smoke = Instantiate(smokeParticlePrefab, transform.position, transform.rotation) as GameObject;
+        smoke.transform.localScale = new Vector3(2, 2, 2);
+
+        smoke.transform.SetParent(transform);
+
+        MissionManager.Event(new MissionEvent(MissionEventType.DESTROY_MISSILE_CANNON));
+    }
+}

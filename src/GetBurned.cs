@@ -1,0 +1,51 @@
+using UnityEngine;
+
+public class GetBurned : MonoBehaviour {
+
+	private float stateTime;
+
+	public bool isBurned;
+	public Color burnedColor;
+
+    public GameObject burnedParticlePrefab;
+    private GameObject burnedParticleInstance;
+
+    private SpriteRenderer sr;
+    private Color oc;
+
+    void Start()
+    {
+        burnedParticleInstance = Instantiate(burnedParticlePrefab, transform.position, Quaternion.identity) as GameObject;
+        burnedParticleInstance.transform.parent = this.transform;
+
+        burnedParticleInstance.GetComponent<ParticleSystem>().enableEmission = false;
+
+        sr = GetComponent<SpriteRenderer>();
+        oc = sr.color;
+    }
+	
+	// Update is called once per frame
+	void Update () {
+		stateTime += Time.deltaTime;
+	}
+
+	public void NotBurned() {
+		isBurned = false;
+		stateTime = 0f;
+        burnedParticleInstance.GetComponent<ParticleSystem>().enableEmission = false;
+        sr.color = oc;
+	}
+
+	public void ApplyExplosionEffect(){
+		isBurned = true;
+		stateTime = 0f;
+        burnedParticleInstance.GetComponent<ParticleSystem>().enableEmission = true;
+        sr.color = burnedColor;
+	}
+
+    public void ApplyBurnedEffect() {
+        isBurned = true;
+		stateTime = 0f;
+		sr.color = burnedColor;
+    }
+}

@@ -1,0 +1,39 @@
+using System;
+using UnityEngine;
+
+public class LevelGenerator {
+
+    public LevelGenerator() {}
+
+    public char[] Generate(int minLenght, int maxLenght, int objectives, int minObstacleDifficulty, int maxObstacleDifficulty) {
+        objectives = Math.Min(objectives, 2);
+        // 2 way tunnel
+        char[] levelSequence = new char[maxLenght * 2 + 1];
+        for (int i = 0; i < levelSequence.Length; i++) {
+            levelSequence[i] = '\0';
+        }
+
+        int position = levelSequence.Length / 2;
+        int mod = 1;
+        if (UnityEngine.Random.value >= 0.5f) {
+            mod = -1;
+        }
+        for (int i = 0; i < objectives; i++) {
+
+            int tunnelLength = UnityEngine.Random.Range(minLenght, maxLenght + 1);
+            levelSequence[position] = 'S';
+            levelSequence[position+tunnelLength * mod] = 'P';
+
+            for (int t = 1; t < tunnelLength; t++) {
+                int z = position + t * mod;
+                // generate obstacles!
+                int obstacleDifficulty = UnityEngine.Random.Range(minObstacleDifficulty, maxObstacleDifficulty + 1);
+                levelSequence[z] = char.Parse(obstacleDifficulty.ToString());
+            }
+
+            mod = mod * -1;
+        }
+
+        return levelSequence;
+    }
+}

@@ -1,0 +1,56 @@
+using UnityEngine;
+
+public class Sea : MonoBehaviour {
+	public GameObject seaSplash;
+	private int count;
+
+	void FixedUpdate () {
+	}
+
+	void OnTriggerEnter2D (Collider2D collider){
+
+		BoxCollider2D seaCollider = GetComponent<BoxCollider2D> ();
+		Vector3 col =  new Vector3(collider.transform.position.x, seaCollider.transform.position.y + seaCollider.bounds.extents.y, 0);
+
+		GameObject splash = (GameObject)Instantiate(seaSplash);
+		ParticleSystem ps = splash.GetComponent<ParticleSystem>();
+
+		Rigidbody2D rber = collider.GetComponent<Rigidbody2D>();
+		float velocity = rber != null ? collider.GetComponent<Rigidbody2D>().velocity.magnitude : 2.5f;
+
+		ps.emissionRate *= velocity;
+
+		if(collider.gameObject.transform.parent == null || collider.gameObject.transform.parent.tag != "Ladder" || collider.gameObject.tag == "Ladder")
+		{
+			splash.GetComponent<SeaSplash>().Init(velocity); //Generates sound
+		}
+
+		splash.transform.position = col + Vector3.up * 0.2f;
+
+	}
+
+	void OnTriggerExit2D (Collider2D collider){
+		return;
+	}
+
+	void OnTriggerStay2D(Collider2D collider){
+		Rigidbody2D rber = collider.GetComponent<Rigidbody2D> ();
+		BoxCollider2D seaCollider = GetComponent<BoxCollider2D> ();
+
+		float dist = 0.5f + transform.position.y + seaCollider.bounds.extents.y - collider.transform.position.y;
+
+		if(rber != null)
+		{
+			dist *= rber.mass * 20;
+
+			Vector2 v = new Vector2(0, dist);
+			Debug.DrawRay (rber.position, v);
+			rber.AddForce(v);
+			rber.drag = 0.75f;
+			rber.angularDrag = 0.75f;
+		}
+	}
+
+
+
+}
