@@ -183,6 +183,7 @@ public sealed class GlobalPlayerState
 
     internal int SavePerson(int addCoins) {
 		StatsUtil.AddInt(StatsUtil.Stat.SAVES);
+        awesomeness += AWESOMENESS_PERSON;
         if (StatsUtil.GetInt(StatsUtil.Stat.SAVES) >= 5)
             AchievementUtil.TriggerAchievement(AchievementUtil.AchievementEnum.GETTING_WARMED_UP);
         return AddCoins(addCoins);
@@ -215,6 +216,7 @@ public sealed class GlobalPlayerState
     }
 
     public int TraverseHardRoute() {
+		awesomeness += AWESOMENESS_ROUTE;
 		return AddCoins(1);
 	}
 

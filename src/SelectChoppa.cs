@@ -1,9 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Assets.Scripts.Analytics;
-using Boomlagoon.JSON;
-using Belbevel;
 using CydeVik.Log;
 using UnityEngine;
 using UnityEngine.Analytics;
@@ -382,7 +379,7 @@ public class SelectChoppa : MonoBehaviour
             FindObjectOfType<CoinTextUpdater>().UpdateCoinText();
             UnityEngine.Analytics.Analytics.CustomEvent("watchCoinAd", new Dictionary<string, object>());
             UnityEngine.Analytics.Analytics.CustomEvent(AnalyticsEvents.WATCH_AD, new Dictionary<string, object>());
-            Timers.ResetTimer(Timers.Timer.STORE_COIN_REWARD_COOLDOWN);
+            Timers.ResetTimer(Timer.STORE_COIN_REWARD_COOLDOWN);
             var buttonWithAdd = FindObjectOfType<CoinsWithAddButton>();
             if (buttonWithAdd != null)
             {

@@ -1,7 +1,8 @@
 /*
  * Sells vehicle skins through the Steam overlay and reads the player's Steam inventory. One
  * instance survives scene loads; Start begins an asynchronous request for all items, and Update
- * polls its status until it is OK, then OnSteamInventoryUpdate2 copies the items into playerItems
+ * polls its status until it is OK, then OnSteamInventoryUpdate2 copies the items into playerItems,
+ * unlocks each owned skin through SetChoppaAsPurchased
  * and releases the handle. PurchaseIAP maps a skin id to an item definition number, opens that
  * store page in the overlay and shows a loading overlay while the purchase flag is set.
  * SetChoppaAsPurchased adds an unlocked copy of a skin to the player state, saves it and refreshes
@@ -11,7 +12,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using CydeVik.Log;
-using CydeVik.Settings;
 using SmartLocalization;
 using Steamworks;
 
@@ -180,6 +180,8 @@ public class SteamIAPUtil : MonoBehaviour
             {
                 SteamItemDetails_t currentItem = itemsInResult[i];
                 playerItems.Add(itemsInResult[i]);
+                string choppaId = FindChoppaId((int)currentItem.m_iDefinition);
+                if (choppaId != string.Empty) SetChoppaAsPurchased(choppaId);
             }
         }
         // Released whether or not reading succeeded; the handle must not be used after this.
