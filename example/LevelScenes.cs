@@ -153,8 +153,8 @@ public static class LevelScenes {
 
     // A button of a prefab calls its method on the clone's own target, as a scene's listener does.
     class CloneListener : MonoBehaviour {
-        public MonoBehaviour target;
-        public string method;
+        public MonoBehaviour target = null;
+        public string method = null;
         void Awake() { GetComponent<Button>().onClick.AddListener(() => target.SendMessage(method)); }
     }
 

@@ -396,8 +396,6 @@ public class JobTests
             Hit(player);
             Do("wait 3");
             Assert.True(Enabled("YesButton"));
-            // The click's Destroy waits for the frame after the new player's Start (stand-in timing).
-            Allowed = "Exception in Update of PlayerLogic";
             Do("click YesButton");
             Assert.Equal(5, State.coins);
             Assert.Equal(LevelConfig.LevelState.RUNNING, The<LevelConfig>().levelState);

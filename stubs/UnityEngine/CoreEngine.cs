@@ -45,6 +45,7 @@ namespace UnityEngine
             Time.deltaTime = FrameTime * Time.timeScale;
             Time.time += Time.deltaTime;
             Time.timeSinceLevelLoad += Time.deltaTime;
+            FlushDestroys();
             foreach (var exit in exits.ToArray()) { exits.Remove(exit); exit(); }
             StartAll();
             float frameDelta = Time.deltaTime;
@@ -72,13 +73,19 @@ namespace UnityEngine
         {
             foreach (var d in delayedDestroys.ToArray())
                 if (d.Value <= Time.time) { delayedDestroys.Remove(d); pendingDestroys.Add(d.Key); }
+            FlushDestroys();
+            if (pendingScene != null) LoadScene();
+        }
+
+        // Destroys asked for between frames (by the host's input) belong to the frame before.
+        static void FlushDestroys()
+        {
             while (pendingDestroys.Count > 0)
             {
                 var o = pendingDestroys[0];
                 pendingDestroys.RemoveAt(0);
                 DestroyNow(o);
             }
-            if (pendingScene != null) LoadScene();
         }
 
         static void LoadScene()
