@@ -106,19 +106,9 @@ public static class LevelScenes {
         Overlay("TVOSTutorial", canvas);
         Build.Dialog("CompleteMenu", canvas);
 
-        GameObject board = Build.Dialog("LeaderboardMenu", canvas);
-        dialog = Build.Obj("Dialog", board);
-        Build.Text("LeaderboardTitle", dialog);
-        GameObject content = Build.Obj("LeaderboardContent", dialog);
-        GameObject entry = Prefabs.Once("LeaderboardEntry", () => {
-            GameObject e = Prefabs.Asset("LeaderboardEntry");
-            foreach (string name in new[] { "Rank", "Name", "Score" }) Build.Text(name, e);
-            return e;
-        });
-        Build.Add<LeaderboardContent>(content, "loadingText", Build.Text("LoadingText", content, "...").gameObject, "leaderboardEntryPrefab", entry,
-            "currentPlayerTextColor", Color.yellow);
-        Button close = Build.Button("CloseButton", dialog);
-        LeaderboardMenu menu = Build.Add<LeaderboardMenu>(board, "leaderboardTitleLocalizedKey", "ui.leaderboard.title", "selectedObject", close.gameObject);
+        LeaderboardMenu menu = MenuScenes.LeaderboardMenu(canvas);
+        Button close = Build.Button("CloseButton", menu.transform.FindChild("Dialog").gameObject);
+        Build.Set(menu, "selectedObject", close.gameObject);
         close.onClick.AddListener(menu.Close);
     }
 
