@@ -83,6 +83,26 @@ public static class Build {
         return b;
     }
 
+    // A button with a child "Text" showing the text of the key.
+    public static Button Labeled(string name, GameObject parent, UnityAction onClick, string key) {
+        Button b = Button(name, parent, onClick);
+        Say("Text", b.gameObject, key);
+        return b;
+    }
+
+    // A button that is off while its timer runs.
+    public static Button TimerButton(string name, GameObject parent, UnityAction onClick, Timer timer) {
+        Button b = Button(name, parent, onClick);
+        Add<global::TimerButton>(b.gameObject, "timerId", timer.Id);
+        return b;
+    }
+
+    // A text counting down the timer, with the ready text when it has run out.
+    public static void Countdown(string name, GameObject parent, Timer timer, string formatKey = "ui.timer.countdown", string readyKey = "ui.timer.ready") {
+        Add<TimerCountdown>(Text(name, parent).gameObject, "timerId", timer.Id, "timeformatLocalizedKey", formatKey,
+            "useZeroTimeFormat", true, "zeroTimeFormatLocalizedKey", readyKey);
+    }
+
     // A dialog: an inactive panel that a button or the code opens.
     public static GameObject Dialog(string name, GameObject parent) {
         return Obj(name, parent, null, 0, false);

@@ -89,8 +89,7 @@ public static class LevelScenes {
         Build.Obj("UISparkle", gift.gameObject).AddComponent<ParticleSystem>();
         gift.onClick.AddListener(gift.gameObject.AddComponent<GiftButton>().GiveFreeGift);
         Build.Add<TimerButton>(gift.gameObject, "timerId", Timer.FREE_GIFT_COOLDOWN.Id);
-        Build.Add<TimerCountdown>(Build.Text("GiftTimer", gift.gameObject).gameObject, "timerId", Timer.FREE_GIFT_COOLDOWN.Id,
-            "timeformatLocalizedKey", "ui.gift.countdown", "useZeroTimeFormat", true, "zeroTimeFormatLocalizedKey", "ui.gift.ready");
+        Build.Countdown("GiftTimer", gift.gameObject, Timer.FREE_GIFT_COOLDOWN, "ui.gift.countdown", "ui.gift.ready");
         Build.Add<FinishedMenu>(finished, "playButton", startOver.gameObject);
 
         GameObject pause = Build.Dialog("NewPauseMenu", canvas);
@@ -131,12 +130,10 @@ public static class LevelScenes {
         foreach (string property in new[] { "MissionText", "RewardText", "ProgressText" })
             Build.Add<TextBinder>(Build.Text(property, panel).gameObject, "template", property == "ProgressText" ? "{}%" : "{}", "propertyPath", property);
         if (reroll) {
-            Button button = Build.Button("RerollButton", panel);
+            Button button = Build.TimerButton("RerollButton", panel, null, Timer.MISSION_REROLL_COOLDOWN);
             Build.Add<CloneListener>(button.gameObject, "target", missionPanel, "method", "RerollMission");
-            Build.Add<TimerButton>(button.gameObject, "timerId", Timer.MISSION_REROLL_COOLDOWN.Id);
             Build.Say("Text", button.gameObject, "ui.mission.reroll");
-            Build.Add<TimerCountdown>(Build.Text("RerollTimer", panel).gameObject, "timerId", Timer.MISSION_REROLL_COOLDOWN.Id,
-                "timeformatLocalizedKey", "ui.timer.countdown", "useZeroTimeFormat", true, "zeroTimeFormatLocalizedKey", "ui.timer.ready");
+            Build.Countdown("RerollTimer", panel, Timer.MISSION_REROLL_COOLDOWN);
         }
         return panel;
     }
@@ -185,9 +182,7 @@ public static class LevelScenes {
         OilRigLevelConfig config = Level<OilRigLevelConfig>(LevelConfig.Level.OIL_RIG, false, out canvas);
         GameObject first = Hint("HintArea1", canvas, true, 320f), second = Hint("HintArea2", canvas, false, 960f);
         config.tutorialHelperAfterTutorial = Build.Obj("HintAfterTutorial", canvas, null, 0, false);
-        Button skip = Build.Button("SkipButton", canvas);
-        Build.Say("Text", skip.gameObject, "ui.tutorial.skip");
-        skip.onClick.AddListener(Build.Obj("TutorialScene").AddComponent<TutorialScene>().SkipTutorial);
+        Build.Labeled("SkipButton", canvas, Build.Obj("TutorialScene").AddComponent<TutorialScene>().SkipTutorial, "ui.tutorial.skip");
         Build.Add<PlayerSpawn>(Build.Obj("PlayerSpawn"), "chopperPrefabs", Prefabs.Choppas()).transform.position = new Vector3(0f, 2f, 0f);
         Object.Instantiate(Prefabs.Platform(), new Vector3(-6f, -2f, 0f), Quaternion.identity);
         Object.Instantiate(Prefabs.Raft(), new Vector3(4f, -3.5f, 0f), Quaternion.identity);

@@ -53,24 +53,6 @@ public static class MenuScenes {
         return t;
     }
 
-    static void Countdown(string name, GameObject parent, Timer timer, string formatKey = "ui.timer.countdown") {
-        Build.Add<TimerCountdown>(Build.Text(name, parent).gameObject, "timerId", timer.Id, "timeformatLocalizedKey", formatKey,
-            "useZeroTimeFormat", true, "zeroTimeFormatLocalizedKey", "ui.timer.ready");
-    }
-
-    // A button with a child "Text" showing the text of the key.
-    static Button Labeled(string name, GameObject parent, UnityEngine.Events.UnityAction onClick, string key) {
-        Button b = Build.Button(name, parent, onClick);
-        Build.Say("Text", b.gameObject, key);
-        return b;
-    }
-
-    static Button TimerButton(string name, GameObject parent, UnityEngine.Events.UnityAction onClick, Timer timer) {
-        Button b = Build.Button(name, parent, onClick);
-        Build.Add<TimerButton>(b.gameObject, "timerId", timer.Id);
-        return b;
-    }
-
     static void MainMenuScene() {
         GameObject canvas = Basics();
         GameObject music = Build.Obj("MusicPlayer");
@@ -94,20 +76,20 @@ public static class MenuScenes {
         CrossPromo cp = promo.AddComponent<CrossPromo>();
         LeaderboardParent lp = board.AddComponent<LeaderboardParent>();
         var buttons = new List<Button> {
-            Labeled("PlayButton", holder, menu.SelectChoppa, "ui.menu.play"),
-            Labeled("LeaderboardButton", holder, lp.Open, "ui.menu.leaderboard"),
+            Build.Labeled("PlayButton", holder, menu.SelectChoppa, "ui.menu.play"),
+            Build.Labeled("LeaderboardButton", holder, lp.Open, "ui.menu.leaderboard"),
             Build.Button("SocialLeaderboardButton", holder, menu.ShowLeaderboardUI),
-            Labeled("AchievementsButton", holder, menu.ShowAchievementUI, "ui.menu.achievements"),
-            Labeled("SettingsButton", holder, menu.ShowConfigureScene, "ui.menu.settings"),
+            Build.Labeled("AchievementsButton", holder, menu.ShowAchievementUI, "ui.menu.achievements"),
+            Build.Labeled("SettingsButton", holder, menu.ShowConfigureScene, "ui.menu.settings"),
             Build.Button("TwitterButton", holder, menu.ShowTwitter),
             Build.Button("FacebookButton", holder, menu.ShowFacebook),
             Build.Button("WebButton", holder, menu.ShowWeb),
             Build.Button("ReplaysButton", holder, menu.ShowReplays),
-            Labeled("CrossPromoButton", holder, cp.OpenCrossPromo, "ui.crosspromo.title"),
-            Labeled("ExitButton", holder, menu.OpenExitDialog, "ui.menu.exit"),
+            Build.Labeled("CrossPromoButton", holder, cp.OpenCrossPromo, "ui.crosspromo.title"),
+            Build.Labeled("ExitButton", holder, menu.OpenExitDialog, "ui.menu.exit"),
         };
 
-        Labeled("BackButton", promo, menu.CloseCrossPromoDialog, "ui.close");
+        Build.Labeled("BackButton", promo, menu.CloseCrossPromoDialog, "ui.close");
         Build.Say("Loading", promo, "ui.loading");
         Build.Obj("CrossPromoItems", promo);
         cp.crossPromoItemPrefab = promoItem;
@@ -119,12 +101,12 @@ public static class MenuScenes {
         Build.Button("OilRigButton", header, lp.LoadOilRig);
         Build.Button("DesertButton", header, lp.LoadDesert);
         Build.Button("SurvivalButton", header, lp.LoadSurvival);
-        Labeled("CloseLeaderboardButton", boardDialog, lp.Close, "ui.close");
+        Build.Labeled("CloseLeaderboardButton", boardDialog, lp.Close, "ui.close");
         lp.leaderboardMenuPrefab = boardMenu;
 
         ExitDialog ed = exit.AddComponent<ExitDialog>();
-        ed.okButton = Labeled("OkButton", exit, menu.Quit, "ui.ok").gameObject;
-        Labeled("CancelButton", exit, menu.CloseExitDialog, "ui.cancel");
+        ed.okButton = Build.Labeled("OkButton", exit, menu.Quit, "ui.ok").gameObject;
+        Build.Labeled("CancelButton", exit, menu.CloseExitDialog, "ui.cancel");
         ed.buttonsToBeDisabled = buttons.ToArray();
         ed.buttonToBeSelectedAfterClosing = buttons[10];
     }
@@ -134,9 +116,9 @@ public static class MenuScenes {
         ConfigureMenu cm = canvas.AddComponent<ConfigureMenu>();
         cm.soundButton = Build.Button("SoundButton", canvas, cm.ToggleMute, "").gameObject;
         cm.musicButton = Build.Button("MusicButton", canvas, cm.ToggleMusic, "").gameObject;
-        cm.creditsButton = Labeled("CreditsButton", canvas, cm.ShowCredits, "ui.menu.credits").gameObject;
-        cm.backButton = Labeled("BackButton", canvas, cm.ShowMainMenu, "ui.menu.back").gameObject;
-        Labeled("RestorePurchasesButton", canvas, cm.RestorePurchases, "ui.menu.restorepurchases");
+        cm.creditsButton = Build.Labeled("CreditsButton", canvas, cm.ShowCredits, "ui.menu.credits").gameObject;
+        cm.backButton = Build.Labeled("BackButton", canvas, cm.ShowMainMenu, "ui.menu.back").gameObject;
+        Build.Labeled("RestorePurchasesButton", canvas, cm.RestorePurchases, "ui.menu.restorepurchases");
         cm.soundOnLocalizedKey = "ui.sound.on";
         cm.soundOffLocalizedKey = "ui.sound.off";
         cm.musicOnLocalizedKey = "ui.music.on";
@@ -147,7 +129,7 @@ public static class MenuScenes {
         GameObject canvas = Basics();
         CreditsMenu cm = canvas.AddComponent<CreditsMenu>();
         Build.Say("Credits", canvas, "ui.menu.credits");
-        cm.backButton = Labeled("BackButton", canvas, cm.BackToGonfigureMenu, "ui.menu.back").gameObject;
+        cm.backButton = Build.Labeled("BackButton", canvas, cm.BackToGonfigureMenu, "ui.menu.back").gameObject;
     }
 
     static void LoadingScene() {
@@ -176,16 +158,16 @@ public static class MenuScenes {
         cd.dialog = coinDialog;
 
         var own = new List<Button> {
-            Labeled("StartButton", ui, sc.LevelSelect, "ui.choppa.select"),
+            Build.Labeled("StartButton", ui, sc.LevelSelect, "ui.choppa.select"),
             Build.Button("NextButton", ui, sc.NextChoppa),
             Build.Button("PreviousButton", ui, sc.PreviousChoppa),
-            Labeled("MainMenuButton", ui, sc.MainMenu, "ui.menu.mainmenu"),
+            Build.Labeled("MainMenuButton", ui, sc.MainMenu, "ui.menu.mainmenu"),
             Build.Button("GetCoinsButton", ui, () => offer.SetActive(true)),
-            TimerButton("CoinDoublerButton", ui, cd.OpenDialog, Timer.COIN_DOUBLER_AD_COOLDOWN),
+            Build.TimerButton("CoinDoublerButton", ui, cd.OpenDialog, Timer.COIN_DOUBLER_AD_COOLDOWN),
         };
-        Countdown("CoinDoublerCooldown", own[5].gameObject, Timer.COIN_DOUBLER_AD_COOLDOWN);
+        Build.Countdown("CoinDoublerCooldown", own[5].gameObject, Timer.COIN_DOUBLER_AD_COOLDOWN);
         GameObject indicator = Build.Obj("CoinDoublerIndicator", ui, null, 0, false);
-        Countdown("CoinDoublerTime", indicator, Timer.COIN_DOUBLER_AD, "ui.coindoubler.countdown");
+        Build.Countdown("CoinDoublerTime", indicator, Timer.COIN_DOUBLER_AD, "ui.coindoubler.countdown");
         Build.Add<CoinDoublerActivator>(ui, "coinDoublerIndicator", indicator);
         Build.Text("CoinText", ui).gameObject.AddComponent<CoinTextUpdater>();
         Bind("ChoppaName", ui, sc, "DisplayedChoppa.Name");
@@ -202,7 +184,7 @@ public static class MenuScenes {
 
         GameObject upgrades = Build.Obj("Upgrades", ui);
         GameObject info = Build.Obj("PurchaseInfo", upgrades);
-        own.Add(Labeled("PurchaseWithCoins", info, sc.PurchaseChoppa, "ui.choppa.buy"));
+        own.Add(Build.Labeled("PurchaseWithCoins", info, sc.PurchaseChoppa, "ui.choppa.buy"));
         own.Add(Build.Button("PurchaseAsIAP", info, sc.PurchaseAsIAP));
         Bind("Price", info, sc, "DisplayedChoppa.Cost", "ui.coins", true);
         Bind("StorePrice", info, sc, "DisplayedChoppa.LocalizedPriceString");
@@ -223,18 +205,18 @@ public static class MenuScenes {
         cdd.buttonsToBeDisabled = own.ToArray();
         GameObject cdBox = Build.Obj("Dialog", coinDialog);
         Build.Say("Title", cdBox, "ui.coindoubler.title");
-        Button activate = TimerButton("ActivateCoinDoubler", cdBox, cd.ActivateCoinDoubler, Timer.COIN_DOUBLER_AD_COOLDOWN);
+        Button activate = Build.TimerButton("ActivateCoinDoubler", cdBox, cd.ActivateCoinDoubler, Timer.COIN_DOUBLER_AD_COOLDOWN);
         activate.onClick.AddListener(() => cd.DoActivate(true));
         Build.Button("CloseCoinDoublerButton", cdBox, cd.OpenDialog);
 
         OfferCoinsDialog ocd = offer.AddComponent<OfferCoinsDialog>();
         GameObject offerBox = Build.Obj("Dialog", offer);
         Build.Say("Title", offerBox, "ui.coinoffer.title");
-        Button ads = TimerButton("Ads", offerBox, ocd.CoinsWithAd, Timer.STORE_COIN_REWARD_COOLDOWN);
+        Button ads = Build.TimerButton("Ads", offerBox, ocd.CoinsWithAd, Timer.STORE_COIN_REWARD_COOLDOWN);
         ads.onClick.AddListener(() => sc.GiveCoinsForAd(true));
         Build.Add<AudioSource>(ads.gameObject, "clip", Prefabs.Clip());
         ads.gameObject.AddComponent<CoinsWithAddButton>();
-        Countdown("CoinRewardCooldown", offerBox, Timer.STORE_COIN_REWARD_COOLDOWN);
+        Build.Countdown("CoinRewardCooldown", offerBox, Timer.STORE_COIN_REWARD_COOLDOWN);
         Build.Button("CloseOfferButton", offerBox, ocd.CloseDialog);
 
         // The level select dialog and its desert discount offer.
@@ -247,7 +229,7 @@ public static class MenuScenes {
         GameObject locked = Build.Obj("DesertLockedDialog", dialogs);
         GameObject unlocked = Build.Obj("DesertUnlockedDialog", dialogs, null, 0, false);
         var levelButtons = new[] {
-            Labeled("PlayButton", Build.Obj("OilRigDialog", dialogs), sld.FlyOilRig, "ui.level.fly"),
+            Build.Labeled("PlayButton", Build.Obj("OilRigDialog", dialogs), sld.FlyOilRig, "ui.level.fly"),
             Build.Button("UnlockDesertButton", locked, sld.UnlockDesert),
             Build.Button("DesertOfferButton", locked, () => discount.SetActive(true)),
             Build.Button("PlayDesertButton", unlocked, sld.FlyDesert),
