@@ -56,6 +56,10 @@ public class SelectChoppa : MonoBehaviour
 
     public void HighlightPlayButton()
     {
+        if (PlatformUtil.IsControllerSupportedPlatform())
+        {
+            StartCoroutine(SelectButtonLater(playButton));
+        }
     }
 
     public void OnGainUIFoxus()

@@ -249,10 +249,13 @@ public class JobTests
     {
         Run(() =>
         {
-            Start("click PlayButton", "click StartButton");
+            Start("click PlayButton");
+            Assert.Equal("StartButton", Selected);
+            Do("click StartButton");
             Assert.False(Enabled("NextButton"));
             Do("click CloseLevelSelectButton");
             Assert.True(Enabled("NextButton"));
+            Assert.Equal("StartButton", Selected);
             Do("click StartButton");
             Assert.Equal("200 COINS", Text("DesertCost"));
             Do("click DesertOfferButton", "click Ads");
