@@ -68,7 +68,7 @@ public class Tutorial : MonoBehaviour
 		public void Close ()
 		{
 				// On tvOS, closing marks the tutorial passed and saves only once, then shows the
-				// HUD; on other platforms it calls levelConfig.Pause.
+				// HUD; on other platforms it returns to the pause menu, leaving the level paused.
 				if (Application.platform == RuntimePlatform.tvOS) {
 						if (!GlobalPlayerState.Instance.HasPassedTutorial) {
 								GlobalPlayerState.Instance.OnFinishTutorial ();
@@ -76,7 +76,7 @@ public class Tutorial : MonoBehaviour
 						}
 						levelConfig.ShowHud ();
 				} else {
-						levelConfig.Pause ();
+						FindObjectOfType<MenuManager> ().ShowPauseMenu ();
 				}
 		}
 }

@@ -429,7 +429,15 @@ public class JobTests
             Do("press Escape", "click TutorialButton");
             Assert.True(Active("TVOSTutorial"));
             Assert.Equal(0f, Time.timeScale);
-            Do("click Close", "click MainMenuButton", "wait 1");
+            Do("click Close");
+            Assert.True(Active("NewPauseMenu"));
+            Assert.Equal(LevelConfig.LevelState.PAUSED, The<LevelConfig>().levelState);
+            float stopwatch = The<LevelConfig>().stopwatchTimer;
+            Do("click PlayButton", "wait 0.5");
+            Assert.True(The<LevelConfig>().stopwatchTimer > stopwatch);
+            Do("press Escape");
+            Assert.True(Active("NewPauseMenu"));
+            Do("click MainMenuButton", "wait 1");
             Assert.Equal("menutest_pc", Application.loadedLevelName);
         });
     }
