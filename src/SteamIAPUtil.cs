@@ -137,7 +137,7 @@ public class SteamIAPUtil : MonoBehaviour
             i.m_PurchaseInProgress = true;
             // The item definition number becomes the last path segment; for example "military"
             // maps to 103.
-            string storeUrl = "https://store.steampowered.com/buyitem/YOUR_STEAM_APP_ID/" + id;
+            string storeUrl = "https://store.steampowered.com/buyitem/" + SteamUtils.GetAppID().m_AppId + "/" + id;
 
             SteamFriends.ActivateGameOverlayToWebPage(storeUrl);
         }

@@ -60,6 +60,7 @@ public static class Fresh
             finally
             {
                 Environment.SetEnvironmentVariable("PLATFORM", null);
+                Environment.SetEnvironmentVariable("SteamAppId", null);
                 Environment.SetEnvironmentVariable("WWW_URL_MAP", null);
                 if (Folder == null) Directory.Delete(dir, true);
             }

@@ -211,8 +211,9 @@ public class JobTests
     {
         Run(() =>
         {
+            Environment.SetEnvironmentVariable("SteamAppId", "4242");
             Start("click PlayButton", "click NextButton", "click PurchaseAsIAP", "wait 1");
-            Assert.Contains("Steam overlay: web page https://store.steampowered.com/buyitem/YOUR_STEAM_APP_ID/100", Printed.ToString());
+            Assert.Contains("Steam overlay: web page https://store.steampowered.com/buyitem/4242/100", Printed.ToString());
             Assert.True(Active("LoadingOverlay(Clone)"));
             Assert.False(Owns("basic"));
         });
