@@ -135,6 +135,7 @@ public static class MenuScenes {
     static void LoadingScene() {
         GameObject canvas = Basics();
         Build.Say("Loading", canvas, "ui.loading");
+        Build.Text("Hint", canvas).gameObject.AddComponent<Hints>();
         canvas.AddComponent<LoadingScreen>().tutorialScene = "tutorial";
     }
 

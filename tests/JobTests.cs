@@ -523,11 +523,12 @@ public class JobTests
         {
             Start("click ExitButton");
             Assert.Equal("DO YOU WANT TO QUIT?", Text("Question"));
-            var hint = new GameObject("Hint");
-            hint.AddComponent<Text>();
-            hint.AddComponent<Hints>();
-            Do("wait 0.1");
-            Assert.Contains(hint.GetComponent<Text>().text, Constants.hints.Select(SmartLocalization.LanguageManager.Instance.GetTextValue));
+            // The loading screen lasts one frame, so the test steps the engine through it.
+            Application.LoadLevel("loadingscreen");
+            Engine.RunFrame();
+            Text hint = Find("Hint").GetComponent<Text>();
+            Engine.RunFrame();
+            Assert.Contains(hint.text, Constants.hints.Select(SmartLocalization.LanguageManager.Instance.GetTextValue));
             Assert.Null(SmartLocalization.LanguageManager.Instance.GetTextValue("no.such.key"));
         });
     }
