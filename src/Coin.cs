@@ -27,7 +27,7 @@ public class Coin : MonoBehaviour
   public void SetDelay(float delay)
   {
     stateTime -= delay;
-    DOTween.KillAll();
+    DOTween.Kill(transform);
     transform.DOScale(originalScale + new Vector3(10, 10, 0), 0.5f).SetEase(Ease.InOutCubic).SetDelay(delay);
     transform.DOMove(transform.position + new Vector3(0, 2, 0), 0.5f).SetEase(Ease.InOutCubic).SetDelay(delay);
     GetComponent<AudioSource>().Stop();

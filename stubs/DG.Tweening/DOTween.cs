@@ -21,9 +21,10 @@ namespace DG.Tweening
             return Add(new ValueTweener<float>(null, getter, setter, endValue, duration, (a, b, t) => a + (b - a) * t));
         }
 
-        public static void Kill(object id)
+        // Kills the tweens with this id or this target.
+        public static void Kill(object targetOrId)
         {
-            foreach (var t in live.ToArray()) if (Equals(t.id, id)) t.Kill(false);
+            foreach (var t in live.ToArray()) if (Equals(t.id, targetOrId) || ReferenceEquals(t.target, targetOrId)) t.Kill(false);
         }
 
         public static void KillAll()
@@ -65,7 +66,7 @@ namespace DG.Tweening
     {
         public object id;
         internal bool killed, unscaled, late;
-        readonly Object target;
+        internal readonly Object target;
         readonly float duration;
         float delay, elapsed;
         bool started;
