@@ -402,6 +402,8 @@ public class Human : MonoBehaviour
         transform.parent = raft.transform;
         tag = "Untagged";
 
+        headSubmerged = false;
+        soundState = SoundState.QUIET;
         screamAudioSource.clip = selectedHumanData.safeClips.GetRandom();
         screamAudioSource.Play();
 
