@@ -110,6 +110,8 @@ public class BezierMesh : MonoBehaviour
 			});
 			counter = counter + 2;
 		}
+		// The next segment starts with its own first vertex pair.
+		counter = counter + 2;
 		
 		return verts;
 	}
