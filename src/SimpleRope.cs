@@ -58,7 +58,7 @@ public class SimpleRope : MonoBehaviour {
 				hinge.anchor = new Vector2( 0, halfPrefabHeight ); 
 				
 				// Set position
-				clone.transform.position = ropeParent.position + ( incr * i );
+				clone.transform.position = ropeParent.position + ( incr * ( i + 1 ) );
 				
 				// Is last part?
 				if( i == totalPartsCount - 1 )
