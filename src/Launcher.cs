@@ -69,7 +69,7 @@ public class Launcher : MonoBehaviour {
             dir = (launcher.position - direction.position);
             dir.Normalize();
 
-            GameObject fireArrow = Instantiate(projectile, launcher.transform.position, Quaternion.FromToRotation(launcher.transform.position, dir)) as GameObject;
+            GameObject fireArrow = Instantiate(projectile, launcher.transform.position, Quaternion.AngleAxis(Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg - 180, Vector3.forward)) as GameObject;
             fireArrow.GetComponent<Rigidbody2D>().AddForce(dir * force, ForceMode2D.Impulse);
 
             if (audioSource)
@@ -123,6 +123,10 @@ public class Launcher : MonoBehaviour {
 
     public void DestroyLauncher()
     {
+        if (state == GrenadeLauncherState.DEAD)
+        {
+            return;
+        }
         DebugLog.Log("DestroyLauncher");
 
         Dead();
