@@ -31,10 +31,11 @@ public class Breaks : MonoBehaviour
       {
         var wheel = wheelJoints[i];
         wheel.useMotor = true;
-        if (wheel.motor.motorSpeed > 0)
+        if (wheel.motor.motorSpeed != 0)
         {
           var newMotor = new JointMotor2D();
           newMotor.motorSpeed = 0;
+          newMotor.maxMotorTorque = wheel.motor.maxMotorTorque;
           wheelJoints[i].motor = newMotor;
         }
       }
