@@ -6,6 +6,8 @@ public class DestroyableCannon : MonoBehaviour
 
     public GameObject smokeParticlePrefab;
 
+    private bool destroyed;
+
 	// Use this for initialization
 	void Start ()
 	{
@@ -20,6 +22,12 @@ public class DestroyableCannon : MonoBehaviour
 
     public void ApplyExplosionEffect()
     {
+        if (destroyed)
+        {
+            return;
+        }
+        destroyed = true;
+
         foreach (MonoBehaviour monoBehaviour in disabledStuff)
         {
             monoBehaviour.enabled = false;             

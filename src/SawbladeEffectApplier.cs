@@ -91,6 +91,10 @@ public class SawbladeEffectApplier : MonoBehaviour
 
 	public void DestroySawblade()
 	{
+		if(broken)
+		{
+			return;
+		}
 		broken = true;
 		bladeHitAudioSource.Stop();
 		// A motor with zero speed and zero torque drives nothing; it goes on the hinge joint if
