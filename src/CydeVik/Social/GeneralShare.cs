@@ -45,6 +45,7 @@ namespace CydeVik.Social
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), subject);
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TITLE"), title);
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), text);
+            intentObject.Call<AndroidJavaObject>("setType", "text/plain");
 
             if (!string.IsNullOrEmpty(imagePath))
             {
