@@ -126,6 +126,7 @@ public class SelectChoppa : MonoBehaviour
 		DisableByDateRange dateRange = GetComponentInChildren<DisableByDateRange>();
 		if (dateRange == null || !dateRange.IsDateRangeActive()) {
 			Choppas = Array.FindAll(Choppas, IsNotLockedSantaSled);
+			index = Array.FindIndex(Choppas, c => c.Id == DisplayedChoppa.Id);
 		}
 	}
 
