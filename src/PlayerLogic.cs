@@ -462,7 +462,7 @@ public class PlayerLogic : MonoBehaviour {
                 }
             }
 
-            target = closestHuman.transform;
+            target = closestHuman != null ? closestHuman.transform : transform;
             humanTarget = true;
         }else {
             if(raft == null) {
@@ -488,7 +488,7 @@ public class PlayerLogic : MonoBehaviour {
         choppaBody.transform.localScale = targetScale;
 
         if(Camera.main != null && controls.ReadControls() && state != PlayerState.STALLING /*  on press */) {
-            if(state == PlayerState.SPAWNED && MusicPlayer.Instance != null && !RigidBody.isKinematic && FindObjectOfType<TutorialScene>() == null) {
+            if(state == PlayerState.SPAWNED && MusicPlayer.Instance != null && levelConfig != null && !RigidBody.isKinematic && FindObjectOfType<TutorialScene>() == null) {
                 switch(levelConfig.level) {
                     case LevelConfig.Level.OIL_RIG:
                         MusicPlayer.Instance.StartMusic();
@@ -548,7 +548,7 @@ public class PlayerLogic : MonoBehaviour {
         state = PlayerState.IDLE;
         stateTime = 0;
 
-        if(helicopterSound.pitch == 1.2f) {
+        if(Mathf.Abs(helicopterSound.pitch - 1) > 0.01f) {
             helicopterSound.DOPitch(1, 0.5f);
         }
     }
@@ -593,7 +593,7 @@ public class PlayerLogic : MonoBehaviour {
         }
         
         stateTime = 0;
-        stallAmount = 1;
+        this.stallAmount = stallAmount;
         helicopterSound.DOPitch(0.5f, 0.5f);
     }
 
@@ -615,6 +615,8 @@ public class PlayerLogic : MonoBehaviour {
         Stalling();
         
         FollowPlayer cam = GameObject.FindObjectOfType<FollowPlayer>();
-        cam.DoScreenShake(0.038f);
+        if(cam != null) {
+            cam.DoScreenShake(0.038f);
+        }
     }
 }
