@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Reflection;
 using Steamworks;
 using UnityEngine;
 using UnityEngine.Audio;
@@ -480,6 +481,12 @@ public class JobTests
             Assert.Equal(1 / 3f, State.Missions.Single().Progress);
             Assert.Equal(5, State.coins);
             Assert.Contains("PEST_CONTROL", SteamUserStats.Achievements);
+            // A second blast breaks nothing again: one smoke each.
+            foreach (string broken in new[] { "Sawblade", "MissileCannon" })
+            {
+                Find(broken).SendMessage("ApplyExplosionEffect");
+                Assert.Single(Find(broken).transform.Cast<Transform>(), t => t.name == "Effect(Clone)");
+            }
             Do("enter DieZone starter(Clone)");
             Assert.True(The<PlayerLogic>().IsDead());
         });
@@ -543,6 +550,9 @@ public class JobTests
             Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "screenshot.png")));
             Assert.Equal("I got to stage 1 in @ChoppaGame! #gettothechoppa " + Constants.CHOPPA_ANDROID_APP_URL, ShareUtil.ShareTextAndroid());
             Assert.Equal("I got to stage 1 in @ChoppaGame! #gettothechoppa " + Constants.CHOPPA_IOS_APP_URL, ShareUtil.ShareTextIOS());
+            typeof(ShareUtil).Assembly.GetType("CydeVik.Social.GeneralShare").GetMethod("Share", BindingFlags.NonPublic | BindingFlags.Static, null,
+                new[] { typeof(string), typeof(string) }, null).Invoke(null, new object[] { ShareUtil.shareTitle, ShareUtil.ShareTextAndroid() });
+            Assert.Contains("Android: android.content.Intent.setType(text/plain)", Printed.ToString());
         });
     }
 

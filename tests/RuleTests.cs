@@ -303,6 +303,116 @@ public class LevelRules
         });
     }
 
+    [Fact]
+    public void ACoinDelayedLeavesTheOthersFlying()
+    {
+        Run(() =>
+        {
+            Start(ToOilRig);
+            GameObject coin = Prefabs.Coins().GetComponent<ConstantSpawner>().coinPrefab;
+            GameObject first = UnityEngine.Object.Instantiate(coin);
+            Do("wait 1.6");
+            GameObject second = UnityEngine.Object.Instantiate(coin);
+            Do("wait 0.05");
+            second.GetComponent<Coin>().SetDelay(0.2f);
+            Do("wait 3");
+            Assert.True(first == null && second == null);
+        });
+    }
+
+    [Fact]
+    public void APersonSavedFromTheSeaStopsDrowning()
+    {
+        Run(() =>
+        {
+            Start(ToOilRig);
+            Human human = The<Human>();
+            AudioSource scream = human.GetComponents<AudioSource>()[1];
+            human.transform.position = new Vector3(human.transform.position.x, -6f, 0f);
+            Do("enter Human(Clone) Sea", "wait 0.1");
+            Assert.Same(human.selectedHumanData.drownClips[0], scream.clip);
+            Do("touch Ladder Human(Clone)", "enter Raft(Clone) Human(Clone)");
+            scream.Stop();
+            Do("wait 0.1");
+            Assert.False(scream.isPlaying);
+        });
+    }
+
+    [Fact]
+    public void APersonGoneIsNoLongerTheTarget()
+    {
+        Run(() =>
+        {
+            Start(ToOilRig);
+            UnityEngine.Object.Destroy(The<Human>().gameObject);
+            Do("wait 0.1");
+            Assert.Null(UnityEngine.Object.FindObjectOfType<Human>());
+        });
+    }
+
+    [Fact]
+    public void TheGroundMeshJoinsTheSamplesOfEachSegment()
+    {
+        Run(() =>
+        {
+            BezierCurve curve = new GameObject("Ground").AddComponent<BezierCurve>();
+            curve.resolution = 2;
+            for (int i = 0; i < 3; i++) curve.AddPointAt(new Vector3(i * 4f, 0f, 0f));
+            Mesh mesh = curve.gameObject.AddComponent<BezierMesh>().GenerateMesh();
+            // Each segment: its first pair and two sample pairs, joined by two quads.
+            Assert.Equal(12, mesh.vertices.Length);
+            Assert.Equal(new[] { 0, 2, 1, 1, 2, 3, 2, 4, 3, 3, 4, 5, 6, 8, 7, 7, 8, 9, 8, 10, 9, 9, 10, 11 }, mesh.triangles);
+        });
+    }
+}
+
+public class HazardRules
+{
+    [Fact]
+    public void RopesReachTheirWeightAndLaunchersAimTheirShot()
+    {
+        Run(() =>
+        {
+            Start(ToOilRig);
+            foreach (SimpleRope rope in UnityEngine.Object.FindObjectsOfType<SimpleRope>())
+            {
+                Vector3 last = rope.transform.GetChild(rope.transform.childCount - 1).position;
+                Assert.True(Vector3.Distance(rope.connectedBodyB.transform.position, last) < 0.01f, "the rope ends short of its weight");
+            }
+            Vector3 aim = new Vector3(-1f, -1f, 0f).normalized;
+            foreach (Launcher launcher in UnityEngine.Object.FindObjectsOfType<Launcher>())
+            {
+                launcher.launcher.position += Vector3.up;
+                launcher.direction.position = launcher.launcher.position - aim;
+            }
+            Do("wait 2.5");
+            LavaBall[] shots = UnityEngine.Object.FindObjectsOfType<LavaBall>();
+            Assert.NotEmpty(shots);
+            foreach (LavaBall shot in shots)
+                Assert.True(Vector3.Distance(aim, shot.transform.rotation * new Vector3(-1f, 0f, 0f)) < 0.01f, "the shot does not point along its flight");
+        });
+    }
+
+    [Fact]
+    public void BrakesStopTheWheelsEitherWay()
+    {
+        Run(() =>
+        {
+            Start();
+            GameObject jeep = new GameObject("Jeep");
+            WheelJoint2D forward = jeep.AddComponent<WheelJoint2D>(), backward = jeep.AddComponent<WheelJoint2D>();
+            forward.motor = new JointMotor2D { motorSpeed = 300f, maxMotorTorque = 50f };
+            backward.motor = new JointMotor2D { motorSpeed = -300f, maxMotorTorque = 50f };
+            jeep.AddComponent<Breaks>().ActivateBreaks();
+            Do("wait 0.1");
+            foreach (WheelJoint2D wheel in new[] { forward, backward })
+            {
+                Assert.True(wheel.useMotor);
+                Assert.Equal(0f, wheel.motor.motorSpeed);
+                Assert.Equal(50f, wheel.motor.maxMotorTorque);
+            }
+        });
+    }
 }
 
 public class MissionRules
