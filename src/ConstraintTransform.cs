@@ -56,7 +56,7 @@ public class ConstraintTransform : MonoBehaviour
             float angle = GetAngle(transform.rotation.eulerAngles.z);
             float rotation = Mathf.Min(angle, maxRotation.z);
             rotation = Mathf.Max(rotation, minRotation.z);
-            transform.rotation = Quaternion.AngleAxis(rotation, Vector3.forward);
+            transform.rotation = Quaternion.Euler(transform.rotation.eulerAngles.x, transform.rotation.eulerAngles.y, rotation);
 
         }
 
@@ -65,7 +65,7 @@ public class ConstraintTransform : MonoBehaviour
             float angle = GetAngle(transform.rotation.eulerAngles.x);
             float rotation = Mathf.Min(angle, maxRotation.x);
             rotation = Mathf.Max(rotation, minRotation.x);
-            transform.rotation = Quaternion.AngleAxis(rotation, Vector3.right);
+            transform.rotation = Quaternion.Euler(rotation, transform.rotation.eulerAngles.y, transform.rotation.eulerAngles.z);
 
         }
 
@@ -74,7 +74,7 @@ public class ConstraintTransform : MonoBehaviour
             float angle = GetAngle(transform.rotation.eulerAngles.y);
             float rotation = Mathf.Min(angle, maxRotation.y);
             rotation = Mathf.Max(rotation, minRotation.y);
-            transform.rotation = Quaternion.AngleAxis(rotation, Vector3.up);
+            transform.rotation = Quaternion.Euler(transform.rotation.eulerAngles.x, rotation, transform.rotation.eulerAngles.z);
 
         }
 
