@@ -31,6 +31,10 @@ public class CrossPromo : MonoBehaviour
 
     public void LoadWWW()
     {
+        if (w != null)
+        {
+            w.Dispose();
+        }
         if (Application.platform == RuntimePlatform.Android)
         {
             w = new WWW(Constants.CHOPPA_CROSSPROMO_ANDROID_URL);
@@ -50,6 +54,7 @@ public class CrossPromo : MonoBehaviour
             Transform items = transform.FindChild("CrossPromoItems").transform;
             foreach (Transform child in items)
             {
+                GameObject.Destroy(child.FindChild("RawImage").GetComponent<RawImage>().texture);
                 GameObject.Destroy(child.gameObject);
             }
 
@@ -160,6 +165,7 @@ public class CrossPromo : MonoBehaviour
             yield return new WaitForSeconds(0.5f);
         }
         www.LoadImageIntoTexture(texture);
+        www.Dispose();
         yield return null;
     }
 
