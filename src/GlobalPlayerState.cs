@@ -323,8 +323,14 @@ public sealed class GlobalPlayerState
         } else {
             BinaryFormatter bf = new BinaryFormatter();
             FileStream file = File.Open (GetSaveFilePath(), FileMode.Open);
-            instance = (GlobalPlayerState) bf.Deserialize(file);
-            file.Close();
+            try
+            {
+                instance = (GlobalPlayerState) bf.Deserialize(file);
+            }
+            finally
+            {
+                file.Close();
+            }
 
             Save ();
         }
@@ -486,7 +492,7 @@ public sealed class GlobalPlayerState
             File.Delete(path);
         }
 
-        instance = Load();
+        instance = new GlobalPlayerState();
     }
 
     internal void OnFinishTutorial() {
