@@ -120,7 +120,7 @@ public class LeaderboardContent : MonoBehaviour {
             return;
         }
 
-        SteamAPICall_t hSteamAPICall = SteamUserStats.DownloadLeaderboardEntries(result.m_hSteamLeaderboard, ELeaderboardDataRequest.k_ELeaderboardDataRequestGlobalAroundUser, -15, 15);
+        SteamAPICall_t hSteamAPICall = SteamUserStats.DownloadLeaderboardEntries(result.m_hSteamLeaderboard, requestType, -15, 15);
         m_LeaderboardScoresDownloaded_t.Set(hSteamAPICall);
     }
 
