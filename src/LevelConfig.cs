@@ -651,6 +651,10 @@ public abstract class LevelConfig : MonoBehaviour
 		}
 		SendScoreToLeaderboard(GetScore());
 		yield return new WaitForSeconds(1.8f);
+		if (levelState != LevelConfig.LevelState.CONTINUE)
+		{
+			yield break;
+		}
 		if (ContinuePossibleWithCoins() || ContinuePossibleWithVideo())
 		{
 			if (menuManager)
