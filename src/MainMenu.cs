@@ -74,6 +74,9 @@ public class MainMenu : MonoBehaviour {
 			Board();
 		} else if (success && askedToOpenAchievementUI) {
 			AchievementUI();
+		} else if (!success) {
+			askedToOpenBoard = false;
+			askedToOpenAchievementUI = false;
 		}
 	}
 
