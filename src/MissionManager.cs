@@ -132,7 +132,7 @@ public class MissionManager : MonoBehaviour
         {
             statusTimer -= Time.deltaTime;
         }
-        if (Input.GetButtonDown("Select") && missionProgress != null && statusTimer <= 0)
+        if (Input.GetButtonDown("Select") && missionProgress != null && statusTimer <= 0 && GlobalPlayerState.Instance.Missions.Count > 0)
         {
             missionProgress.OnMissionStatus(GlobalPlayerState.Instance.Missions[0]);
             statusTimer = 3;
