@@ -31,7 +31,7 @@ public class ObjectWindZone : MonoBehaviour {
     {
         float dist = 15f / Vector2.Distance(transform.position, rigidBody.position);
 
-        Vector3 direction = transform.rotation * windForce * dist * Time.fixedDeltaTime;
+        Vector3 direction = (useRotation ? transform.rotation : Quaternion.identity) * windForce * dist * Time.fixedDeltaTime;
         rigidBody.AddForce(direction);
 
 
