@@ -39,6 +39,7 @@ public class PistonCrusher : MonoBehaviour {
     void Crush() {
         stateTime = 0;
         state = PistonCrusherState.CRUSHING;
+        ToggleEngines();
     }
 
     void FixedUpdate () {
