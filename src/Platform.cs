@@ -23,6 +23,7 @@ public void Reset() {
     foreach(GameObject human in spawnedHumans) {
         Destroy(human);
     }
+    spawnedHumans.Clear();
     Setup();
 }
 
