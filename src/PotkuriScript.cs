@@ -38,6 +38,7 @@ public class PotkuriScript : MonoBehaviour {
 		if(healthPercentage < 0.5f && !smoke)
 		{
 			player.Smoking();
+			smoke = true;
 		}
 		if(healthPercentage < 0.75f)
 		{
