@@ -12,7 +12,7 @@ public class RandomRotation : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
 	{
-		transform.Rotate(new Vector3(transform.rotation.x, transform.rotation.y, Random.Range(startAngle, endAngle)));
+		transform.Rotate(new Vector3(0, 0, Random.Range(startAngle, endAngle)));
 	}
 	
 	// Update is called once per frame
