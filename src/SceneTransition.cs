@@ -28,6 +28,13 @@ public class SceneTransition : MonoBehaviour
 						initialize (nextScene);
 		}
 
+		void OnDestroy ()
+		{
+				// The render texture made by initialize goes with this object.
+				if (rtt != null)
+						Destroy (rtt);
+		}
+
 		private T getOrAddComponent<T> () where T : Component
 		{
 				var t = gameObject.GetComponent<T> ();
