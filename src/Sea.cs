@@ -24,6 +24,10 @@ public class Sea : MonoBehaviour {
 		{
 			splash.GetComponent<SeaSplash>().Init(velocity); //Generates sound
 		}
+		else
+		{
+			Destroy(splash, 5.0f); //No sound: removed after SeaSplash's delay
+		}
 
 		splash.transform.position = col + Vector3.up * 0.2f;
 
