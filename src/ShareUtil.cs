@@ -24,6 +24,7 @@ public class ShareUtil : MonoBehaviour {
 		Camera.main.targetTexture = null;
 		RenderTexture.active = null;
 		byte[] bytes = screenShot.EncodeToPNG();
+		Destroy(screenShot);
 		string filename = Application.persistentDataPath + "/screenshot.png";
 		File.WriteAllBytes(filename, bytes);
 		DebugLog.Log("Took screenshot to: {}", filename);
