@@ -344,6 +344,7 @@ public class LevelRules
         Run(() =>
         {
             Start(ToOilRig);
+            // The person the helicopter tracks is gone; the frames after it must print no exception.
             UnityEngine.Object.Destroy(The<Human>().gameObject);
             Do("wait 0.1");
             Assert.Null(UnityEngine.Object.FindObjectOfType<Human>());
