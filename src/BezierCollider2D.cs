@@ -12,13 +12,13 @@ using System.Collections.Generic;
 public class BezierCollider2D : MonoBehaviour
 {
 	private BezierCurve curve;
-	private EdgeCollider2D e;
+	private EdgeCollider2D edgeCollider;
 	private PolygonCollider2D polygonCollider;
 
 	public void Start ()
 	{
 		curve = GetComponent<BezierCurve>();	
-		e = GetComponent<EdgeCollider2D>();
+		edgeCollider = GetComponent<EdgeCollider2D>();
 		CalculateCollider();
 	}
 	
