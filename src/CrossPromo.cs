@@ -12,7 +12,7 @@ public class CrossPromo : MonoBehaviour
 
     private MainMenu mainMenu;
     private GameObject backButton;
-    private WWW w;
+    private WWW promoRequest;
     string response;
     private bool initialized;
 
@@ -31,17 +31,17 @@ public class CrossPromo : MonoBehaviour
 
     public void LoadWWW()
     {
-        if (w != null)
+        if (promoRequest != null)
         {
-            w.Dispose();
+            promoRequest.Dispose();
         }
         if (Application.platform == RuntimePlatform.Android)
         {
-            w = new WWW(Constants.CHOPPA_CROSSPROMO_ANDROID_URL);
+            promoRequest = new WWW(Constants.CHOPPA_CROSSPROMO_ANDROID_URL);
         }
         else
         {
-            w = new WWW(Constants.CHOPPA_CROSSPROMO_IOS_URL);
+            promoRequest = new WWW(Constants.CHOPPA_CROSSPROMO_IOS_URL);
         }
     }
 
@@ -93,12 +93,12 @@ public class CrossPromo : MonoBehaviour
     
     void Update()
     {
-        if (w.isDone && !initialized)
+        if (promoRequest.isDone && !initialized)
         {
             transform.FindChild("Loading").gameObject.SetActive(false);
             initialized = true;
 
-            response = w.text;
+            response = promoRequest.text;
             if (string.IsNullOrEmpty(response))
             {
                 CydeVik.Log.DebugLog.Log("JSON was empty. Trying again after a while...");
