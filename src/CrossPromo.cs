@@ -123,7 +123,7 @@ public class CrossPromo : MonoBehaviour
                     Texture2D loadedPromoTexture = texture as Texture2D;
 
                     go.transform.FindChild("RawImage").GetComponent<RawImage>().texture = loadedPromoTexture;                    
-                    go.transform.FindChild("Description").GetComponent<Text>().text = ToUpper((string)game["description"]);
+                    go.transform.FindChild("Description").GetComponent<Text>().text = ToUpper(game["description"]);
 
                     
 

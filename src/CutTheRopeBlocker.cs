@@ -51,10 +51,10 @@ public class CutTheRopeBlocker : MonoBehaviour
 
         if (connectToA)
         {
-            DistanceJoint2D dj = ((Component)pointA).GetComponent<DistanceJoint2D>();
+            DistanceJoint2D dj = pointA.GetComponent<DistanceJoint2D>();
             if ((dj == null || dj && dj.connectedBody))
             {
-                ((Component)pointA).gameObject.AddComponent<DistanceJoint2D>();
+                pointA.gameObject.AddComponent<DistanceJoint2D>();
             }
         }
 
@@ -64,10 +64,10 @@ public class CutTheRopeBlocker : MonoBehaviour
 
         if (connectToB)
         {
-            DistanceJoint2D dj = ((Component)pointB).GetComponent<DistanceJoint2D>();
+            DistanceJoint2D dj = pointB.GetComponent<DistanceJoint2D>();
             if ((dj == null || dj && dj.connectedBody))
             {
-                ((Component)pointB).gameObject.AddComponent<DistanceJoint2D>();
+                pointB.gameObject.AddComponent<DistanceJoint2D>();
             }
         }
 

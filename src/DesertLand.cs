@@ -29,7 +29,7 @@ public class DesertLand : MonoBehaviour
     {
         startPosition = transform.position;
 
-        float stepLength = length / (float)steps;
+        float stepLength = length / steps;
 
         GameObject bezierGameObject = Instantiate(prefab);
         bezierGameObject.transform.SetParent(transform);
