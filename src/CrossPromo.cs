@@ -112,7 +112,7 @@ public class CrossPromo : MonoBehaviour
                 for (int count = games.Count, index = 0; index < count; index++)
                 {
                     JSONNode game = games[index];
-                    GameObject go = GameObject.Instantiate(crossPromoItemPrefab, transform.position, Quaternion.identity) as GameObject;
+                    GameObject go = GameObject.Instantiate(crossPromoItemPrefab, transform.position, Quaternion.identity);
 
                     // Pick the right image from JSON
                     JSONNode imgUrl = game["imgUrl"];

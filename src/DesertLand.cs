@@ -94,7 +94,7 @@ public class DesertLand : MonoBehaviour
 
                     if (overlappingCollider == null)
                     {
-                        GameObject instantiatedDebris = Instantiate(itemWrapper.item, point, Quaternion.identity) as GameObject;
+                        GameObject instantiatedDebris = Instantiate(itemWrapper.item, point, Quaternion.identity);
                         instantiatedDebris.transform.Rotate(new Vector3(0, 0, -rotationFromTangent.eulerAngles.z));
                     }
 
