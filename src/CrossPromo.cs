@@ -120,9 +120,8 @@ public class CrossPromo : MonoBehaviour
                     // Use constructor to get around mobile texture size constraints
                     Texture2D texture = new Texture2D(1000, 500, TextureFormat.RGBA32, false);
                     StartCoroutine(LoadPromoTexture(imgUrl, texture));
-                    Texture2D loadedPromoTexture = texture as Texture2D;
 
-                    go.transform.FindChild("RawImage").GetComponent<RawImage>().texture = loadedPromoTexture;                    
+                    go.transform.FindChild("RawImage").GetComponent<RawImage>().texture = texture;                    
                     go.transform.FindChild("Description").GetComponent<Text>().text = ToUpper(game["description"]);
 
                     

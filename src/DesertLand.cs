@@ -133,9 +133,7 @@ public class DesertLand : MonoBehaviour
 
         SolvePoint(x, ref closestPoint, ref currentDifference, ref currentPercentage);
 
-        Vector3 tangent = bezierCurve.GetDerivatePointAt(currentPercentage);
-
-        return tangent;
+        return bezierCurve.GetDerivatePointAt(currentPercentage);
     }
 
     private void SolvePoint(float targetX, ref Vector3 point, ref float currentDifference, ref float currentPercentage)
@@ -170,19 +168,16 @@ public class DesertLand : MonoBehaviour
     public Quaternion GetRotationAt(Vector3 originalPlayerPosition)
     {
         Vector3 tangentAtPoint = GetTangent(originalPlayerPosition.x);
-        Quaternion rotation = RotationFromTangent(tangentAtPoint);
-        
-        return rotation;
+        return RotationFromTangent(tangentAtPoint);
 
     }
 
     private static Quaternion RotationFromTangent(Vector3 tangent)
     {
         tangent.Normalize();
-        Vector3 normalized = tangent;
         Quaternion newQ = new Quaternion();
         
-        newQ.SetFromToRotation(Vector3.forward, normalized);
+        newQ.SetFromToRotation(Vector3.forward, tangent);
         return newQ;
     }
 
