@@ -33,7 +33,7 @@ public class DestroyableCannon : MonoBehaviour
             monoBehaviour.enabled = false;             
         }
 
-        GameObject smoke = Instantiate(smokeParticlePrefab, transform.position, transform.rotation) as GameObject;
+        GameObject smoke = Instantiate(smokeParticlePrefab, transform.position, transform.rotation);
         smoke.transform.localScale = new Vector3(2, 2, 2);
 
         smoke.transform.SetParent(transform);

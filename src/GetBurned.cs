@@ -15,7 +15,7 @@ public class GetBurned : MonoBehaviour {
 
     void Start()
     {
-        burnedParticleInstance = Instantiate(burnedParticlePrefab, transform.position, Quaternion.identity) as GameObject;
+        burnedParticleInstance = Instantiate(burnedParticlePrefab, transform.position, Quaternion.identity);
         burnedParticleInstance.transform.parent = this.transform;
 
         burnedParticleInstance.GetComponent<ParticleSystem>().enableEmission = false;

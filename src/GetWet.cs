@@ -14,7 +14,7 @@ public class GetWet : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-        waterDropParticleInstance = Instantiate(waterDropParticlePrefab, transform.position, Quaternion.identity) as GameObject;
+        waterDropParticleInstance = Instantiate(waterDropParticlePrefab, transform.position, Quaternion.identity);
         waterDropParticleInstance.transform.SetParent(transform);
         waterDropParticleInstance.GetComponent<ParticleSystem>().Stop();
     }

@@ -32,7 +32,7 @@ public class Goal : MonoBehaviour {
 				{
 					int spawnCount = levelConfig.OnSave(human);
 					
-					GameObject coinSpawner = (GameObject) Instantiate(coinPrefab, 
+					GameObject coinSpawner = Instantiate(coinPrefab, 
 					                                                  coinPrefab.transform.position + gameObject.transform.position, 
 					                                                  Quaternion.identity);
 

@@ -31,7 +31,7 @@ public class HardRoute : MonoBehaviour {
                 passed = true;
 
                 Instantiate(passedPrefab, transform.position, transform.rotation);
-                GameObject coinSpawner = (GameObject)Instantiate(coinPrefab, transform.position, transform.rotation);
+                GameObject coinSpawner = Instantiate(coinPrefab, transform.position, transform.rotation);
                 coinSpawner.GetComponent<ConstantSpawner>().spawnCount = coins;
             }
         }

@@ -23,7 +23,7 @@ public class HumanRunning : MonoBehaviour
 		
         rb.velocity = constantSpeed * rb.velocity.normalized;
 
-        if ((bool)Physics2D.Linecast(transform.position, wallCheck.position, 1 << LayerMask.NameToLayer(Constants.WALL)))
+        if (Physics2D.Linecast(transform.position, wallCheck.position, 1 << LayerMask.NameToLayer(Constants.WALL)))
         {
             Flip();
         }

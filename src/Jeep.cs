@@ -44,7 +44,7 @@ public class Jeep : MonoBehaviour
     {
         yield return new WaitForSeconds(delay);
         Instantiate(explosionPrefab, transform.position, Quaternion.identity);
-        var smoke = Instantiate(smokePrefab, transform.position, Quaternion.identity) as GameObject;
+        var smoke = Instantiate(smokePrefab, transform.position, Quaternion.identity);
         // Parenting makes the smoke follow the jeep's transform.
         smoke.transform.SetParent(transform);
         animator.SetTrigger("burn");

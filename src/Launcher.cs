@@ -69,7 +69,7 @@ public class Launcher : MonoBehaviour {
             dir = (launcher.position - direction.position);
             dir.Normalize();
 
-            GameObject fireArrow = Instantiate(projectile, launcher.transform.position, Quaternion.AngleAxis(Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg - 180, Vector3.forward)) as GameObject;
+            GameObject fireArrow = Instantiate(projectile, launcher.transform.position, Quaternion.AngleAxis(Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg - 180, Vector3.forward));
             fireArrow.GetComponent<Rigidbody2D>().AddForce(dir * force, ForceMode2D.Impulse);
 
             if (audioSource)
@@ -131,7 +131,7 @@ public class Launcher : MonoBehaviour {
 
         Dead();
 
-        GameObject smoke = Instantiate(smokePrefab, transform.position, transform.rotation) as GameObject;
+        GameObject smoke = Instantiate(smokePrefab, transform.position, transform.rotation);
         smoke.transform.parent = transform;
 
         brokenAudioSource.Play();

@@ -153,7 +153,7 @@ public class LeaderboardContent : MonoBehaviour {
     }
 
     private void AddLeaderboardEntry(int rank, string name, int score, bool isCurrentPlayer) {
-        GameObject leaderboardEntry = (GameObject)GameObject.Instantiate(leaderboardEntryPrefab, transform, false);
+        GameObject leaderboardEntry = GameObject.Instantiate(leaderboardEntryPrefab, transform, false);
         Transform rankTf = leaderboardEntry.transform.FindChild("Rank");
         Transform nameTf = leaderboardEntry.transform.FindChild("Name");
         Transform scoreTf = leaderboardEntry.transform.FindChild("Score");

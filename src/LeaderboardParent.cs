@@ -31,7 +31,7 @@ public class LeaderboardParent : MonoBehaviour {
             Destroy(menuInstance);
         }
         Transform dialog = transform.FindChild("Dialog");
-        this.menuInstance = Instantiate(leaderboardMenuPrefab, dialog, false) as GameObject;
+        this.menuInstance = Instantiate(leaderboardMenuPrefab, dialog, false);
         // Shifts the board 0.6 world units down after it is placed under Dialog.
         menuInstance.transform.position += new Vector3(0, -0.6f, 0);
         menuInstance.SetActive(true);
