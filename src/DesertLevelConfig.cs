@@ -18,19 +18,16 @@ public class DesertLevelConfig : LevelConfig
 	protected override Vector3 GetSpawnPosition(Vector3 pos)
 	{
 		Vector3 landpos = desertLand.GetPositionAt(pos.x);
-		Vector3 res = new Vector3(pos.x, pos.y + (landpos.y - desertLand.transform.position.y), pos.z);
-		return res;
+		return new Vector3(pos.x, pos.y + (landpos.y - desertLand.transform.position.y), pos.z);
 	}
 	
 	protected override Quaternion GetSpawnRotation(Vector3 originalPlayerPosition)
 	{
-		Quaternion newRot = desertLand.GetRotationAt(originalPlayerPosition);
-		return newRot;
+		return desertLand.GetRotationAt(originalPlayerPosition);
 	}
 
 	protected override string GetLeaderboardId() {
-		string s = "highscore_desert";
-		return s;
+		return "highscore_desert";
 	}
 
 	protected override Vector3 GetPlayerSpawnOffset() {

@@ -312,9 +312,7 @@ public sealed class GlobalPlayerState
 
     public float GetRankProgress() {
         int currentRank = GetCurrentRank();
-        float rankProgress = (awesomeness - GetRankMaxAwesomeness()) / (float) (GetRankMaxAwesomeness(currentRank + 1) - GetRankMaxAwesomeness());
-        
-        return rankProgress;
+        return (awesomeness - GetRankMaxAwesomeness()) / (float) (GetRankMaxAwesomeness(currentRank + 1) - GetRankMaxAwesomeness());
     }
 
     // === SERIALIZATION ===

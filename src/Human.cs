@@ -361,13 +361,9 @@ public class Human : MonoBehaviour
         if (collision.gameObject.CompareTag("Sea") && state != HumanState.SAVED)
         {
 
-            BoxCollider2D bc = collision.GetComponent<BoxCollider2D>();
-
             Bounds b = collision.bounds;
 
-            var temp = b.center;
-            temp = new Vector3(b.center.x, b.center.y, 0);
-            b.center = temp;
+            b.center = new Vector3(b.center.x, b.center.y, 0);
 
             if (b.Contains(head.transform.position))
             {

@@ -142,9 +142,8 @@ public class LeaderboardContent : MonoBehaviour {
             bool success = SteamUserStats.GetDownloadedLeaderboardEntry(result.m_hSteamLeaderboardEntries, i, out entry, null, 0);
 
             if (success) {
-                bool isCurrentPlayer = false;
                 string personaName = SteamFriends.GetFriendPersonaName(entry.m_steamIDUser);
-                isCurrentPlayer = personaName == currentPlayerPersonaName;
+                bool isCurrentPlayer = personaName == currentPlayerPersonaName;
 
                 AddLeaderboardEntry(entry.m_nGlobalRank, personaName, entry.m_nScore, isCurrentPlayer);
             }
