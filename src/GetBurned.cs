@@ -11,7 +11,7 @@ public class GetBurned : MonoBehaviour {
     private GameObject burnedParticleInstance;
 
     private SpriteRenderer sr;
-    private Color oc;
+    private Color originalColor;
 
     void Start()
     {
@@ -21,7 +21,7 @@ public class GetBurned : MonoBehaviour {
         burnedParticleInstance.GetComponent<ParticleSystem>().enableEmission = false;
 
         sr = GetComponent<SpriteRenderer>();
-        oc = sr.color;
+        originalColor = sr.color;
     }
 	
 	// Update is called once per frame
@@ -33,7 +33,7 @@ public class GetBurned : MonoBehaviour {
 		isBurned = false;
 		stateTime = 0f;
         burnedParticleInstance.GetComponent<ParticleSystem>().enableEmission = false;
-        sr.color = oc;
+        sr.color = originalColor;
 	}
 
 	public void ApplyExplosionEffect(){
