@@ -279,10 +279,10 @@ public sealed class GlobalPlayerState
 
     public int GetHighScore(LevelConfig.Level level)
     {
-        IDictionary<LevelConfig.Level, int> sc = GetScores();
+        IDictionary<LevelConfig.Level, int> scoreMap = GetScores();
         int highScore = 0;
-        if (!sc.TryGetValue(level, out highScore)) {
-            sc.Add(level, 0);
+        if (!scoreMap.TryGetValue(level, out highScore)) {
+            scoreMap.Add(level, 0);
         }
         if(level == LevelConfig.Level.OIL_RIG)
         {
