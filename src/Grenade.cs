@@ -8,9 +8,9 @@ public class Grenade : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		Vector2 speed = GetComponent<Rigidbody2D>().velocity.normalized;
+		Vector2 direction = GetComponent<Rigidbody2D>().velocity.normalized;
  
-        float angle = Mathf.Atan2(speed.y, speed.x) * Mathf.Rad2Deg;
+        float angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
  
         transform.rotation = Quaternion.AngleAxis(angle-180, Vector3.forward); 
 	}
