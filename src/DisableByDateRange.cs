@@ -31,7 +31,7 @@ public class DisableByDateRange : MonoBehaviour
                 break;
         }
 
-        //then check if the actual date chek is in range
+        //then check if the current date is in range
         DateTime now = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day); //we need to strip out the time from the datetime object
         if (((now.CompareTo(startDate1) >= 0 && now.CompareTo(endDate1) <= 0) || (now.CompareTo(startDate2) >= 0 && now.CompareTo(endDate2) <= 0)))
         {

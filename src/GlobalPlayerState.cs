@@ -15,7 +15,7 @@ public sealed class GlobalPlayerState
 
     public const string SAVE_FILE_NAME = "choppa_alpha.sav";
 
-    // === BEHAVIOUR" SETTINGS ===
+    // === BEHAVIOUR SETTINGS ===
     [NonSerialized]
     public static readonly float MAX_POWER = 5f;
     [NonSerialized]
