@@ -318,9 +318,9 @@ public abstract class LevelConfig : MonoBehaviour
 					Quaternion raftRotation = GetSpawnRotation(raftStart);
 					raftPosition = GetSpawnPosition(raftStart);
 					playerPosition = GetSpawnPosition(chopperStart) + GetPlayerSpawnOffset();
-					GameObject spawnedChopper = (GameObject)Object.Instantiate(chopper, playerPosition, Quaternion.identity);
+					GameObject spawnedChopper = Object.Instantiate(chopper, playerPosition, Quaternion.identity);
 					playerSpawn = spawnedChopper.GetComponent<PlayerSpawn>();
-					spawned = Object.Instantiate(raft, raftPosition, Quaternion.identity) as GameObject;
+					spawned = Object.Instantiate(raft, raftPosition, Quaternion.identity);
 					spawned.transform.Rotate(new Vector3(0f, 0f, -raftRotation.eulerAngles.z));
 					cursor += defaultModuleWidth / 2f;
 					break;
@@ -332,7 +332,7 @@ public abstract class LevelConfig : MonoBehaviour
 					moduleSize = GetModuleSize(platform);
 					cursor += moduleSize / 2f;
 					Vector3 platformPosition = GetSpawnPosition(new Vector3(cursor, 0f, 0f) + platform.transform.position);
-					spawned = (GameObject)Object.Instantiate(platform, platformPosition, Quaternion.identity);
+					spawned = Object.Instantiate(platform, platformPosition, Quaternion.identity);
 					difficulty = platformGroup;
 					rescueesPlaced++;
 					cursor += moduleSize / 2f;
@@ -370,7 +370,7 @@ public abstract class LevelConfig : MonoBehaviour
 					Vector3 obstacleOffset = new Vector3(cursor, 0f, 0f) + obstacle.transform.position;
 					Vector3 obstaclePosition = GetSpawnPosition(obstacleOffset);
 					Quaternion obstacleRotation = GetSpawnRotation(obstacleOffset);
-					spawned = (GameObject)Object.Instantiate(obstacle, obstaclePosition, Quaternion.identity);
+					spawned = Object.Instantiate(obstacle, obstaclePosition, Quaternion.identity);
 					spawned.transform.Rotate(new Vector3(0f, 0f, -obstacleRotation.eulerAngles.z));
 					cursor += moduleSize / 2f;
 					spawnedObstacles.Add(obstacle);

@@ -55,7 +55,7 @@ public class LootCrate : MonoBehaviour {
 		int bitmask = 1 << collision.gameObject.layer;
 		if((collectingLayers & bitmask) != 0) {
 			int amount = GameObject.FindObjectOfType<PlayerLogic>().CollectLootCrate(type);
-			GameObject coinsCollected = (GameObject) GameObject.Instantiate(coinPrefab, coinPrefab.transform.position + this.transform.position, Quaternion.identity);
+			GameObject coinsCollected = GameObject.Instantiate(coinPrefab, coinPrefab.transform.position + this.transform.position, Quaternion.identity);
 			coinsCollected.GetComponent<ConstantSpawner>().spawnCount = amount;
 			GameObject.Destroy(this.gameObject);
 		}

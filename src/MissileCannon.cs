@@ -147,7 +147,7 @@ public class MissileCannon : MonoBehaviour {
 	private System.Collections.IEnumerator ShootMissile(Transform spawnPoint, float delay) {
 		yield return new WaitForSeconds (delay);
 		audioSource.PlayOneShot(Utils.GetRandom(launchClips));
-		GameObject missile = Instantiate(missilePrefab, spawnPoint.position, Quaternion.identity) as GameObject;
+		GameObject missile = Instantiate(missilePrefab, spawnPoint.position, Quaternion.identity);
 		missile.transform.rotation = barrel.transform.rotation;
 		if (this.transform.lossyScale.x < 0) {
 			missile.transform.Rotate(Vector3.up, 180f);

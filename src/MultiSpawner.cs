@@ -22,7 +22,7 @@ public class MultiSpawner : MonoBehaviour
 
         spawned =
             Instantiate(Utils.GetRandom(prefabs), transform.position,
-                transform.rotation) as GameObject;
+                transform.rotation);
         if (transform.parent != null)
         {
             spawned.transform.parent = transform.parent;

@@ -13,7 +13,7 @@ void Start () {
 void Setup() {
     foreach(Transform child in transform) {
         if(child.CompareTag("HumanSpawn")) {
-            spawnedHumans.Add((GameObject)Instantiate(Utils.GetRandom<GameObject>(humans), child.position, child.rotation));
+            spawnedHumans.Add(Instantiate(Utils.GetRandom<GameObject>(humans), child.position, child.rotation));
             child.gameObject.SetActive(false);
         }
     }
