@@ -5,10 +5,10 @@ public class LevelGenerator {
 
     public LevelGenerator() {}
 
-    public char[] Generate(int minLenght, int maxLenght, int objectives, int minObstacleDifficulty, int maxObstacleDifficulty) {
+    public char[] Generate(int minLength, int maxLength, int objectives, int minObstacleDifficulty, int maxObstacleDifficulty) {
         objectives = Math.Min(objectives, 2);
         // 2 way tunnel
-        char[] levelSequence = new char[maxLenght * 2 + 1];
+        char[] levelSequence = new char[maxLength * 2 + 1];
         for (int i = 0; i < levelSequence.Length; i++) {
             levelSequence[i] = '\0';
         }
@@ -20,7 +20,7 @@ public class LevelGenerator {
         }
         for (int i = 0; i < objectives; i++) {
 
-            int tunnelLength = UnityEngine.Random.Range(minLenght, maxLenght + 1);
+            int tunnelLength = UnityEngine.Random.Range(minLength, maxLength + 1);
             levelSequence[position] = 'S';
             levelSequence[position+tunnelLength * mod] = 'P';
 
