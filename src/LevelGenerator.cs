@@ -25,10 +25,10 @@ public class LevelGenerator {
             levelSequence[position+tunnelLength * mod] = 'P';
 
             for (int t = 1; t < tunnelLength; t++) {
-                int z = position + t * mod;
+                int obstaclePosition = position + t * mod;
                 // generate obstacles!
                 int obstacleDifficulty = UnityEngine.Random.Range(minObstacleDifficulty, maxObstacleDifficulty + 1);
-                levelSequence[z] = char.Parse(obstacleDifficulty.ToString());
+                levelSequence[obstaclePosition] = char.Parse(obstacleDifficulty.ToString());
             }
 
             mod = mod * -1;
