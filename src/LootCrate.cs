@@ -38,8 +38,8 @@ public class LootCrate : MonoBehaviour {
 			spriteRenderer.sprite = regularSprite;
 		}
 
-		DisableByDateRange disableHelpersBtn = GetComponentInChildren<DisableByDateRange>();
-		if (disableHelpersBtn != null && disableHelpersBtn.IsDateRangeActive()) {
+		DisableByDateRange christmasRange = GetComponentInChildren<DisableByDateRange>();
+		if (christmasRange != null && christmasRange.IsDateRangeActive()) {
 			if (LootType.X3.Equals(type)) {
 				spriteRenderer.sprite = x3SpriteChristmas;
 			} else if (LootType.X2.Equals(type)) {
