@@ -167,9 +167,9 @@ public class MissionManager : MonoBehaviour
                         int coins = player.OnMissionComplete(mission);
                         player.LastMissionType = mission.GetType();
                         var coinGO = Instantiate(coinPrefab);
-                        var player2 = FindObjectOfType<PlayerLogic>();
-                        coinGO.transform.position = coinGO.transform.position = player2.transform.position;
-                        coinGO.transform.SetParent(player2.transform);
+                        var playerLogic = FindObjectOfType<PlayerLogic>();
+                        coinGO.transform.position = coinGO.transform.position = playerLogic.transform.position;
+                        coinGO.transform.SetParent(playerLogic.transform);
                         coinGO.GetComponent<ConstantSpawner>().spawnCount = coins;
                         const string customEventName = "completeMission";
                         Dictionary<string, object> parameters = new Dictionary<string, object>();
