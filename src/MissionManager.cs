@@ -83,24 +83,24 @@ public class MissionManager : MonoBehaviour
         GlobalPlayerState player = GlobalPlayerState.Instance;
 
         Type newMissionType;
-        bool notDiffrent;
+        bool notDifferent;
         Mission mission = null;
         do
         {
             newMissionType = Utils.GetRandom(allMissions);
-            notDiffrent = lastMissionType != null && lastMissionType == newMissionType;
+            notDifferent = lastMissionType != null && lastMissionType == newMissionType;
             
-            if (!notDiffrent)
+            if (!notDifferent)
             {
                 mission = (Mission)Activator.CreateInstance(newMissionType);
                 if (!mission.IsEnabled())
                 {
                     DebugLog.Log("Mission {} has been disabled", mission.MissionText);
-                    notDiffrent = true;
+                    notDifferent = true;
                     mission = null;
                 }
             }
-        } while (notDiffrent);
+        } while (notDifferent);
         player.Missions.Add(mission);
 
         if (missionProgress != null && notify)
