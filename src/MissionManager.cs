@@ -168,7 +168,7 @@ public class MissionManager : MonoBehaviour
                         player.LastMissionType = mission.GetType();
                         var coinGO = Instantiate(coinPrefab);
                         var playerLogic = FindObjectOfType<PlayerLogic>();
-                        coinGO.transform.position = coinGO.transform.position = playerLogic.transform.position;
+                        coinGO.transform.position = playerLogic.transform.position;
                         coinGO.transform.SetParent(playerLogic.transform);
                         coinGO.GetComponent<ConstantSpawner>().spawnCount = coins;
                         const string customEventName = "completeMission";
