@@ -29,10 +29,10 @@ public class ObjectWindZone : MonoBehaviour {
 
     private void AddWindForce(Rigidbody2D rigidBody)
     {
-        float dist = 15f / Vector2.Distance(transform.position, rigidBody.position);
+        float falloff = 15f / Vector2.Distance(transform.position, rigidBody.position);
 
-        Vector3 direction = (useRotation ? transform.rotation : Quaternion.identity) * windForce * dist * Time.fixedDeltaTime;
-        rigidBody.AddForce(direction);
+        Vector3 force = (useRotation ? transform.rotation : Quaternion.identity) * windForce * falloff * Time.fixedDeltaTime;
+        rigidBody.AddForce(force);
 
 
     }
