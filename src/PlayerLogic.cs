@@ -437,7 +437,7 @@ public class PlayerLogic : MonoBehaviour {
 
         int currentRank = GlobalPlayerState.Instance.GetCurrentRank();
         if(currentRank > this.currentRank) {
-            GameObject rankUpParticle = (GameObject)Instantiate(rankUpParticlePrefab);
+            GameObject rankUpParticle = Instantiate(rankUpParticlePrefab);
             rankUpParticle.transform.position = transform.position;
             rankUpParticle.transform.parent = transform;
             this.currentRank = currentRank;

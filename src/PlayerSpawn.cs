@@ -28,13 +28,13 @@ public class PlayerSpawn : MonoBehaviour {
         for(int i = 0; i < chopperPrefabs.Length; i++) {
 			GameObject chopperPrefab = chopperPrefabs[i];
 			if(chopperPrefab.GetComponent<ChoppaPrefabType>().choppaId == name) {
-				GameObject chopper = (GameObject) Instantiate(chopperPrefab, transform.position, transform.rotation);
+				GameObject chopper = Instantiate(chopperPrefab, transform.position, transform.rotation);
 				Destroy(currentChoppaBody);
                 currentChoppaBody = chopper;
 
 				if(stationary)
 				{
-				    PlayerLogic logic = (PlayerLogic)currentChoppaBody.GetComponent<PlayerLogic>();
+				    PlayerLogic logic = currentChoppaBody.GetComponent<PlayerLogic>();
 				    logic.SetStationary(true);
 				    logic.RigidBody.isKinematic = true;
 				}

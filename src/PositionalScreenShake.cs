@@ -19,7 +19,7 @@ public class PositionalScreenShake : MonoBehaviour {
 	void Update () {
 		if(player == null || player.IsDead())
 		{
-			player = FindObjectOfType<PlayerLogic>() as PlayerLogic;
+			player = FindObjectOfType<PlayerLogic>();
 		}
 		if(player == null)
 		{

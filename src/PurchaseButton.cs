@@ -18,9 +18,9 @@ public class PurchaseButton : PropertySolver {
 	// Use this for initialization
 	void Start () 
 	{
-		image = GetComponent<Image>() as Image;
-		button = GetComponent<Button>() as Button;
-		price = GetComponentInChildren<Text>() as Text;
+		image = GetComponent<Image>();
+		button = GetComponent<Button>();
+		price = GetComponentInChildren<Text>();
 		selectChoppa = FindObjectOfType<SelectChoppa>();
 	}
 	

@@ -31,7 +31,7 @@ public class RankText : MonoBehaviour
 			currentRank = rank;
 
 			Vector3 tempPosition = transform.position;
-			GameObject newParticle = Instantiate(rankUpParticle) as GameObject;
+			GameObject newParticle = Instantiate(rankUpParticle);
 			newParticle.transform.position = tempPosition;
 			newParticle.transform.parent = transform;
 			// From makes the color start at red and tween back to the text's current color over

@@ -47,7 +47,7 @@ public class RaycastWindParticles : MonoBehaviour
 
 			if(!particleInstance)
 			{
-				particleInstance = Instantiate(particlePrefab, hitInfo.point, particlePrefab.transform.rotation) as GameObject;
+				particleInstance = Instantiate(particlePrefab, hitInfo.point, particlePrefab.transform.rotation);
 			}
 			particleInstance.transform.position = hitInfo.point;
 			// For example, minDistance 4 and a hit 1 unit away give 3 * emissionRate.

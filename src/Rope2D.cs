@@ -15,7 +15,7 @@ public class Rope2D {
 		Transform[] links = new Transform[count];
 		Rigidbody2D previous = null;
 		for (int i = 0; i < count; i++) {
-			GameObject link = (GameObject)Object.Instantiate(chainObject, Vector3.Lerp(from, to, (i + 0.5f) / count), Quaternion.Euler(0, 0, angle));
+			GameObject link = Object.Instantiate(chainObject, Vector3.Lerp(from, to, (i + 0.5f) / count), Quaternion.Euler(0, 0, angle));
 			link.name = "Chain " + i;
 			link.transform.SetParent(holder.transform);
 			links[i] = link.transform;

@@ -24,7 +24,7 @@ public class SawbladeEffectApplier : MonoBehaviour
 	{
 		if(bladeHitAudioSource.isPlaying)
 		{
-			if(!Physics2D.IsTouchingLayers(GetComponent<CircleCollider2D>() as Collider2D, sawbladeSoundLayers))
+			if(!Physics2D.IsTouchingLayers(GetComponent<CircleCollider2D>(), sawbladeSoundLayers))
 			{
 				bladeHitAudioSource.Pause();
 			}
@@ -115,7 +115,7 @@ public class SawbladeEffectApplier : MonoBehaviour
 		{
 			hingeJointComponent.motor = jointMotor;
 		}
-		GameObject smokeInstance = Instantiate(smokeParticlePrefab, transform.position, transform.rotation) as GameObject;
+		GameObject smokeInstance = Instantiate(smokeParticlePrefab, transform.position, transform.rotation);
 		smokeInstance.transform.localScale = new Vector3(2,2,2);
 		smokeInstance.transform.SetParent(transform);
 		brokenAudioSource.Play();

@@ -17,7 +17,7 @@ public class ScrollTexture : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        image = GetComponent<Image>() as Image;
+        image = GetComponent<Image>();
 		width = image.rectTransform.sizeDelta.x;
     }
 

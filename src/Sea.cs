@@ -12,7 +12,7 @@ public class Sea : MonoBehaviour {
 		BoxCollider2D seaCollider = GetComponent<BoxCollider2D> ();
 		Vector3 col =  new Vector3(collider.transform.position.x, seaCollider.transform.position.y + seaCollider.bounds.extents.y, 0);
 
-		GameObject splash = (GameObject)Instantiate(seaSplash);
+		GameObject splash = Instantiate(seaSplash);
 		ParticleSystem ps = splash.GetComponent<ParticleSystem>();
 
 		Rigidbody2D rber = collider.GetComponent<Rigidbody2D>();
