@@ -289,8 +289,7 @@ public class PlayerLogic : MonoBehaviour {
         Dictionary<string, object> eventData = new Dictionary<string, object >();
         eventData.Add("submerged", human.submerged);
 
-        MissionEvent evt = new MissionEvent(MissionEventType.PERSON_GRAB, eventData);
-        missionManager.LaunchEvent(evt);
+        missionManager.LaunchEvent(new MissionEvent(MissionEventType.PERSON_GRAB, eventData));
 
 
         carrying = true;

@@ -9,9 +9,7 @@ public class PlayerSpawn : MonoBehaviour {
     public GameObject SpawnPlayer() {
         Choppa currentChoppa = GlobalPlayerState.Instance.SelectedChoppa;
 
-        GameObject chopper = SpawnPlayer(currentChoppa);
-
-		return chopper;
+        return SpawnPlayer(currentChoppa);
 	}
 
     void Start() {

@@ -41,12 +41,11 @@ public class PropertySolver : MonoBehaviour
     
     protected object ResolveFinalProperty(String propertyPath)
     {
-        var property = targetObject != null ? targetObject : target;
         // For "Stats.Coins", Stats is read from the target and then Coins is looked up on the
         // runtime type of that value.
         var items = propertyPath.Split('.');
         object parent = null;
-        var tmp = property;
+        var tmp = targetObject != null ? targetObject : target;
         for (var i = 0; i < items.Length; i++)
         {
             var item = items[i];
