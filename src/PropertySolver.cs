@@ -45,19 +45,19 @@ public class PropertySolver : MonoBehaviour
         // runtime type of that value.
         var items = propertyPath.Split('.');
         object parent = null;
-        var tmp = targetObject != null ? targetObject : target;
+        var current = targetObject != null ? targetObject : target;
         for (var i = 0; i < items.Length; i++)
         {
             var item = items[i];
-            var type = tmp.GetType();
+            var type = current.GetType();
             // The last segment is not read here; only its PropertyInfo and owner are kept, so the
             // caller reads the value itself.
             if (i >= items.Length - 1) {
                 prop = type.GetProperty(item);
-                parent = tmp;
+                parent = current;
             } else {
-                tmp = type.GetProperty(item).GetValue(tmp, null);
-                if (tmp == null) {
+                current = type.GetProperty(item).GetValue(current, null);
+                if (current == null) {
                     DebugLog.Log("Null value encountered at " + item + " while traversing " + propertyPath);
                     break;
                 }
