@@ -108,8 +108,8 @@ public class PlayerLogic : MonoBehaviour {
         originalBodySprite = bodySpriteRenderer.sprite;
         allAnimators = gameObject.GetComponentsInChildren<Animator>();
         audioSource = gameObject.AddComponent<AudioSource>();
-        var ass = Resources.Load("Main") as UnityEngine.Audio.AudioMixer;
-        audioSource.outputAudioMixerGroup = ass.FindMatchingGroups("Default")[0];
+        var mixer = Resources.Load("Main") as UnityEngine.Audio.AudioMixer;
+        audioSource.outputAudioMixerGroup = mixer.FindMatchingGroups("Default")[0];
         audioSource.volume = 0.65f;
     }
 
