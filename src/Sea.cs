@@ -10,13 +10,13 @@ public class Sea : MonoBehaviour {
 	void OnTriggerEnter2D (Collider2D collider){
 
 		BoxCollider2D seaCollider = GetComponent<BoxCollider2D> ();
-		Vector3 col =  new Vector3(collider.transform.position.x, seaCollider.transform.position.y + seaCollider.bounds.extents.y, 0);
+		Vector3 surfacePoint =  new Vector3(collider.transform.position.x, seaCollider.transform.position.y + seaCollider.bounds.extents.y, 0);
 
 		GameObject splash = Instantiate(seaSplash);
 		ParticleSystem ps = splash.GetComponent<ParticleSystem>();
 
-		Rigidbody2D rber = collider.GetComponent<Rigidbody2D>();
-		float velocity = rber != null ? collider.GetComponent<Rigidbody2D>().velocity.magnitude : 2.5f;
+		Rigidbody2D body = collider.GetComponent<Rigidbody2D>();
+		float velocity = body != null ? collider.GetComponent<Rigidbody2D>().velocity.magnitude : 2.5f;
 
 		ps.emissionRate *= velocity;
 
@@ -29,7 +29,7 @@ public class Sea : MonoBehaviour {
 			Destroy(splash, 5.0f); //No sound: removed after SeaSplash's delay
 		}
 
-		splash.transform.position = col + Vector3.up * 0.2f;
+		splash.transform.position = surfacePoint + Vector3.up * 0.2f;
 
 	}
 
@@ -38,20 +38,20 @@ public class Sea : MonoBehaviour {
 	}
 
 	void OnTriggerStay2D(Collider2D collider){
-		Rigidbody2D rber = collider.GetComponent<Rigidbody2D> ();
+		Rigidbody2D body = collider.GetComponent<Rigidbody2D> ();
 		BoxCollider2D seaCollider = GetComponent<BoxCollider2D> ();
 
 		float dist = 0.5f + transform.position.y + seaCollider.bounds.extents.y - collider.transform.position.y;
 
-		if(rber != null)
+		if(body != null)
 		{
-			dist *= rber.mass * 20;
+			dist *= body.mass * 20;
 
 			Vector2 v = new Vector2(0, dist);
-			Debug.DrawRay (rber.position, v);
-			rber.AddForce(v);
-			rber.drag = 0.75f;
-			rber.angularDrag = 0.75f;
+			Debug.DrawRay (body.position, v);
+			body.AddForce(v);
+			body.drag = 0.75f;
+			body.angularDrag = 0.75f;
 		}
 	}
 
