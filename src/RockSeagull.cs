@@ -58,19 +58,19 @@ public class RockSeagull : MonoBehaviour
 
 		if(state == Seagull.SeagullState.ATTACK)
 		{
-			Vector2 direction2 = target - transform.position;
+			Vector2 targetDirection = target - transform.position;
 			
-			if(direction2.magnitude < 0.5f)
+			if(targetDirection.magnitude < 0.5f)
 			{
 				GetNewTarget();
 			}
 
 			// Force length is mass times gravity plus moveForce, so mass 1, gravity 9.81 and
 			// moveForce 10 give 19.81 along the direction.
-			direction2.Normalize();
+			targetDirection.Normalize();
 			
 			// Calculate the force vector.
-			Vector2 forceVector = direction2 * (mass * Physics2D.gravity.magnitude + moveForce);
+			Vector2 forceVector = targetDirection * (mass * Physics2D.gravity.magnitude + moveForce);
 			Debug.DrawRay(rigidBody.position, forceVector, Color.blue);
 			rigidBody.AddForce(forceVector);
 		}
