@@ -24,10 +24,10 @@ public class ScrollTexture : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-    	float distFactor = image.rectTransform.sizeDelta.x;
-        if (distFactor > 0f)
+    	float currentWidth = image.rectTransform.sizeDelta.x;
+        if (currentWidth > 0f)
         {
-            x = Mathf.Repeat(x + Time.deltaTime * (width / distFactor) * 0.125f, 1);
+            x = Mathf.Repeat(x + Time.deltaTime * (width / currentWidth) * 0.125f, 1);
         }
         image.material.mainTextureOffset = new Vector2(x, y);
     }
