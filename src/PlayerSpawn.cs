@@ -13,19 +13,19 @@ public class PlayerSpawn : MonoBehaviour {
 	}
 
     void Start() {
-        TutorialScene t = FindObjectOfType<TutorialScene>();
-        if(t != null) {
-            t.OnPlayerSpawn();
+        TutorialScene tutorial = FindObjectOfType<TutorialScene>();
+        if(tutorial != null) {
+            tutorial.OnPlayerSpawn();
         }
         SpawnPlayer();
     }
 
 	public GameObject SpawnPlayer(Choppa choppa) {
-        string name = choppa.Id;
+        string choppaId = choppa.Id;
 
         for(int i = 0; i < chopperPrefabs.Length; i++) {
 			GameObject chopperPrefab = chopperPrefabs[i];
-			if(chopperPrefab.GetComponent<ChoppaPrefabType>().choppaId == name) {
+			if(chopperPrefab.GetComponent<ChoppaPrefabType>().choppaId == choppaId) {
 				GameObject chopper = Instantiate(chopperPrefab, transform.position, transform.rotation);
 				Destroy(currentChoppaBody);
                 currentChoppaBody = chopper;
