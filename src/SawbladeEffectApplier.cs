@@ -99,8 +99,7 @@ public class SawbladeEffectApplier : MonoBehaviour
 		bladeHitAudioSource.Stop();
 		// A motor with zero speed and zero torque drives nothing; it goes on the hinge joint if
 		// there is one, otherwise on the wheel joint.
-		JointMotor2D jointMotor;
-		jointMotor = new JointMotor2D();
+		JointMotor2D jointMotor = new JointMotor2D();
 		jointMotor.motorSpeed = 0;
 		jointMotor.maxMotorTorque = 0;
 
