@@ -20,8 +20,7 @@ public class RequiredRank : MonoBehaviour {
 	// Update is called once per frame
 	void Update () 
 	{
-		var currentState = GlobalPlayerState.Instance;
-		int currentRank = currentState.GetCurrentRank();
+		int currentRank = GlobalPlayerState.Instance.GetCurrentRank();
 		int requiredRank = selectChoppa.DisplayedChoppa.MinRank;
 
 		if(currentRank < requiredRank)
