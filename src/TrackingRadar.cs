@@ -31,7 +31,7 @@ public class TrackingRadar : MonoBehaviour {
 		radarItems = new List<GameObject> (engines.Length);
 		// Initialize radar stuff    
 		for (int i = 0; i < engines.Length; i++) {
-			GameObject item = (GameObject)Instantiate (radarItem);
+			GameObject item = Instantiate (radarItem);
 			item.transform.parent = transform;
 			radarItems.Add (item);
 		}
@@ -63,7 +63,7 @@ public class TrackingRadar : MonoBehaviour {
 			if (radarItems.Count < engines.Length) {
 				int missing = engines.Length - radarItems.Count;
 				for ( int i = 0; i < missing; i++){
-					GameObject item = (GameObject)Instantiate (radarItem);
+					GameObject item = Instantiate (radarItem);
 					item.transform.parent = transform;
 					radarItems.Add (item);
 				}
