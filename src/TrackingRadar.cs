@@ -27,10 +27,10 @@ public class TrackingRadar : MonoBehaviour {
 	public string trackedTag = "Ukko";
 
 	void Start(){
-		GameObject[] engines = GameObject.FindGameObjectsWithTag(trackedTag);
-		radarItems = new List<GameObject> (engines.Length);
+		GameObject[] targets = GameObject.FindGameObjectsWithTag(trackedTag);
+		radarItems = new List<GameObject> (targets.Length);
 		// Initialize radar stuff    
-		for (int i = 0; i < engines.Length; i++) {
+		for (int i = 0; i < targets.Length; i++) {
 			GameObject item = Instantiate (radarItem);
 			item.transform.parent = transform;
 			radarItems.Add (item);
@@ -51,17 +51,17 @@ public class TrackingRadar : MonoBehaviour {
 		
 		if (Camera.main != null) {
 						
-			var engines = GameObject.FindGameObjectsWithTag (trackedTag);
+			var targets = GameObject.FindGameObjectsWithTag (trackedTag);
 
 			// Targets can come and go at runtime, so the pool is resized every frame,
 			// instantiating only when it must grow.
-			if (radarItems.Count > engines.Length) {
-				for (int i = engines.Length; i < radarItems.Count; i++) {
+			if (radarItems.Count > targets.Length) {
+				for (int i = targets.Length; i < radarItems.Count; i++) {
 					radarItems[i].SetActive(false);
 				}
 			}
-			if (radarItems.Count < engines.Length) {
-				int missing = engines.Length - radarItems.Count;
+			if (radarItems.Count < targets.Length) {
+				int missing = targets.Length - radarItems.Count;
 				for ( int i = 0; i < missing; i++){
 					GameObject item = Instantiate (radarItem);
 					item.transform.parent = transform;
@@ -69,10 +69,10 @@ public class TrackingRadar : MonoBehaviour {
 				}
 			}
 			
-			for (var i = 0; i < engines.Length; ++i) {
-				var engine = engines[i];
+			for (var i = 0; i < targets.Length; ++i) {
+				var target = targets[i];
 				Vector2 p = transform.position;
-				Vector2 v = engine.transform.position;
+				Vector2 v = target.transform.position;
 
 				if (radarItems.Count < i + 1) {
 					break;
