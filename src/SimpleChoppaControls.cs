@@ -58,7 +58,7 @@ public class SimpleChoppaControls : ControlScheme {
 			return false;
 		}
 
-		bool boolMove = false;
+		bool shouldMove = false;
 		Vector2 move = new Vector2();
 		Vector2 position = playerLogic.transform.position;
 
@@ -84,7 +84,7 @@ public class SimpleChoppaControls : ControlScheme {
 				}
 			}
 
-			boolMove = true;
+			shouldMove = true;
 		}
 		// Handle 2 finger touch for dev input.
 		else if (Input.touchCount > 0)
@@ -102,7 +102,7 @@ public class SimpleChoppaControls : ControlScheme {
 					move = position + Vector2.down;
 				}
 			}
-			boolMove = true;
+			shouldMove = true;
 		}
 		else if (PlatformUtil.IsControllerSupportedPlatform())
 		{
@@ -117,13 +117,13 @@ public class SimpleChoppaControls : ControlScheme {
 			return true;
 		}
 						
-		if(boolMove)
+		if(shouldMove)
 		{			
 			moveDirection = (move - position).normalized;
 			Debug.DrawRay(position, moveDirection);
 		}
 				
-		return boolMove;
+		return shouldMove;
 	}
 
 	public override void MovePlayer()

@@ -52,11 +52,11 @@ public class Tutorial : MonoBehaviour
 				if (stateTime > waitUntilLoop) {
 						stateTime = 0;
 												
-						foreach (var a in GetComponentsInChildren<Animator>()) { 							
+						foreach (var animator in GetComponentsInChildren<Animator>()) { 							
 							// Turning each animated object off and on again restarts its Animator
 							// from the beginning.
-							a.transform.gameObject.SetActive (false);
-							a.transform.gameObject.SetActive (true);
+							animator.transform.gameObject.SetActive (false);
+							animator.transform.gameObject.SetActive (true);
 						}
 				}
 

@@ -35,14 +35,14 @@ public class TutorialScene : MonoBehaviour
             StartCoroutine(FindObjectOfType<LevelConfig>().FinishTutorial());
         }
 
-        TutorialHelper[] configs = FindObjectsOfType<TutorialHelper>();
+        TutorialHelper[] helpers = FindObjectsOfType<TutorialHelper>();
 
         // True only if every active helper is held and the pointer count equals the held count.
         // Two held helpers with two touches give true; three touches, or one helper released, give
         // false. With no active helpers and no input, 0 equals 0 and the result is true.
         validInput = true;
         int enabledCount = 0;
-        foreach (TutorialHelper helper in configs) {
+        foreach (TutorialHelper helper in helpers) {
             if (helper.gameObject.activeInHierarchy) {
                 if (!helper.IsValid()) {
                     validInput = false;

@@ -46,17 +46,17 @@ public class UpgradeSelector: MonoBehaviour
         this.selectedType = type;
 
         // Counts the position of type within types; for example LADDER gives 2.
-        int c = 0;
+        int typeIndex = 0;
         foreach (var t in types)
         {
             if((UpgradeType)t == type)
             {
                 break;
             }
-            c++;
+            typeIndex++;
         }
         
-        index = c;
+        index = typeIndex;
     }
 
     void Start ()
