@@ -82,8 +82,7 @@ public class TimerCountdown : MonoBehaviour
 
             // A remaining time of 90 seconds is 900,000,000 ticks, which becomes 00:01:30 on the
             // first day of year one, so "H:mm:ss" prints "0:01:30".
-            var timeSpan = new DateTime(remaining);
-            text.text = timeSpan.ToString(format);
+            text.text = new DateTime(remaining).ToString(format);
 
             // Uses scaled game time, so refreshes slow down or stop when Time.timeScale is
             // reduced.

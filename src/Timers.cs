@@ -26,8 +26,7 @@ public class Timers
 
     public static void ResetTimer(String id)
     {
-        var timer = GetTimer(id);
-        ResetTimer(timer);
+        ResetTimer(GetTimer(id));
     }
 
     /// <summary>
@@ -45,8 +44,7 @@ public class Timers
 
     public static long GetRemaining(String id)
     {
-        var timer = GetTimer(id);
-        return GetRemaining(timer);
+        return GetRemaining(GetTimer(id));
     }
 
     private static long GetTimerValue(Timer timer)

@@ -62,7 +62,6 @@ public class TurnControls : ControlScheme {
 		}
 		
 		Debug.DrawRay(transform.position, transform.up);
-		var gravity = transform.up * force;
-		playerLogic.RigidBody.AddForce(gravity);
+		playerLogic.RigidBody.AddForce(transform.up * force);
 	}
 }

@@ -31,7 +31,7 @@ public class TutorialTrigger : MonoBehaviour
 			if (snapToPosition) {
 				var player = FindObjectOfType<PlayerLogic> ();
 				player.RigidBody.velocity = new Vector2(0, 0);
-				var tw = player.RigidBody.DOMove (transform.position, 0.25f);
+				player.RigidBody.DOMove (transform.position, 0.25f);
 			}
 
 			foreach (var go in disabledObjects) {
