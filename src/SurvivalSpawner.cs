@@ -69,10 +69,10 @@ public class SurvivalSpawner : MonoBehaviour
             Rigidbody2D rb = newSpawnedObject.GetComponent<Rigidbody2D>();
             if (rb != null)
             {
-                // The impulse grows with the body's mass and is drawn uniformly between -torgue
-                // and torgue.
-                var torgue = spawnTorgue * rb.mass;
-                rb.AddTorque(Random.Range(-torgue, torgue), ForceMode2D.Impulse);
+                // The impulse grows with the body's mass and is drawn uniformly between -torque
+                // and torque.
+                var torque = spawnTorgue * rb.mass;
+                rb.AddTorque(Random.Range(-torque, torque), ForceMode2D.Impulse);
             }
 
             // Reset to zero rather than reduced by nextSpawn, so any overshoot is dropped and each

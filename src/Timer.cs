@@ -66,6 +66,6 @@ public class Timer
 	/// <summary>
 	/// The duration of this timer
 	/// </summary>
-	/// <remarks>Though originally meant to be used as Ticks, the duration can by anything that can be added to the current time in DateTime format</remarks>
+	/// <remarks>Though originally meant to be used as Ticks, the duration can be anything that can be added to the current time in DateTime format</remarks>
 	public long Duration { get; private set; }
 }
