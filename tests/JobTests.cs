@@ -1,4 +1,4 @@
-// One short test per job of JOBS.md, driven by the example's typed commands.
+// One short test per feature of the game, driven by the example's typed commands.
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -14,7 +14,7 @@ using static Fresh;
 
 public class JobTests
 {
-    [Fact] // job 1
+    [Fact]
     public void StartsAtTheMainMenu()
     {
         Run(() =>
@@ -31,7 +31,7 @@ public class JobTests
         });
     }
 
-    [Fact] // job 2
+    [Fact]
     public void OpensLinksAndTheExitDialog()
     {
         Run(() =>
@@ -48,7 +48,7 @@ public class JobTests
         });
     }
 
-    [Fact] // job 2: the exit dialog's OK ends the program
+    [Fact] // The exit dialog's OK ends the program.
     public void QuitEndsTheProcess()
     {
         string dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
@@ -68,7 +68,7 @@ public class JobTests
         Directory.Delete(dir, true);
     }
 
-    [Fact] // job 3
+    [Fact]
     public void ShowsTheCrossPromotion()
     {
         Run(() =>
@@ -98,7 +98,7 @@ public class JobTests
         });
     }
 
-    [Fact] // job 4
+    [Fact]
     public void ShowsTheLeaderboards()
     {
         Run(() =>
@@ -118,7 +118,7 @@ public class JobTests
         });
     }
 
-    [Fact] // job 5
+    [Fact]
     public void SetsAchievementsAndOpensTheOverlay()
     {
         Run(() =>
@@ -138,7 +138,7 @@ public class JobTests
         return value;
     }
 
-    [Fact] // job 6
+    [Fact]
     public void ChangesTheSettings()
     {
         Run(() =>
@@ -163,7 +163,7 @@ public class JobTests
         });
     }
 
-    [Fact] // job 7
+    [Fact]
     public void BrowsesTheHelicopters()
     {
         Run(() =>
@@ -185,7 +185,7 @@ public class JobTests
         });
     }
 
-    [Fact] // job 8
+    [Fact]
     public void BuysAHelicopterWithCoins()
     {
         Run(() =>
@@ -207,7 +207,7 @@ public class JobTests
         });
     }
 
-    [Fact] // job 9
+    [Fact]
     public void BuysAHelicopterInTheStore()
     {
         Run(() =>
@@ -220,7 +220,7 @@ public class JobTests
         });
     }
 
-    [Fact] // job 10
+    [Fact]
     public void Upgrades()
     {
         Run(() =>
@@ -246,7 +246,7 @@ public class JobTests
         });
     }
 
-    [Fact] // job 11
+    [Fact]
     public void SelectsALevelAndFliesOff()
     {
         Run(() =>
@@ -270,7 +270,7 @@ public class JobTests
         });
     }
 
-    [Fact] // job 12
+    [Fact]
     public void OffersCoinsAndRunsTimers()
     {
         Run(() =>
@@ -292,7 +292,7 @@ public class JobTests
         });
     }
 
-    [Fact] // job 13
+    [Fact]
     public void RunsTheTutorial()
     {
         Run(() =>
@@ -317,7 +317,7 @@ public class JobTests
         });
     }
 
-    [Fact] // job 14
+    [Fact]
     public void PlaysALevel()
     {
         Run(() =>
@@ -343,7 +343,7 @@ public class JobTests
         });
     }
 
-    [Fact] // job 15
+    [Fact]
     public void BuildsTheDesert()
     {
         Run(() =>
@@ -361,7 +361,7 @@ public class JobTests
         });
     }
 
-    [Fact] // job 16
+    [Fact]
     public void PlaysSurvival()
     {
         Run(() =>
@@ -385,7 +385,7 @@ public class JobTests
         Do("touch " + player.name + " Platform(Clone)");
     }
 
-    [Fact] // job 17
+    [Fact]
     public void DiesAndContinues()
     {
         Run(() =>
@@ -415,7 +415,7 @@ public class JobTests
         });
     }
 
-    [Fact] // job 18
+    [Fact]
     public void Pauses()
     {
         Run(() =>
@@ -444,7 +444,7 @@ public class JobTests
         });
     }
 
-    [Fact] // job 19
+    [Fact]
     public void RunsMissions()
     {
         Run(() =>
@@ -467,7 +467,7 @@ public class JobTests
         });
     }
 
-    [Fact] // job 20
+    [Fact]
     public void HazardsActAndReport()
     {
         Run(() =>
@@ -492,7 +492,7 @@ public class JobTests
         });
     }
 
-    [Fact] // job 21
+    [Fact]
     public void KeepsProgressAcrossStarts()
     {
         string dir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
@@ -510,7 +510,7 @@ public class JobTests
         Directory.Delete(dir, true);
     }
 
-    [Fact] // job 22
+    [Fact]
     public void ShowsTheRank()
     {
         Run(() =>
@@ -523,7 +523,7 @@ public class JobTests
         });
     }
 
-    [Fact] // job 23
+    [Fact]
     public void ShowsEnglishTexts()
     {
         Run(() =>
@@ -540,7 +540,7 @@ public class JobTests
         });
     }
 
-    [Fact] // job 24
+    [Fact]
     public void TakesAScreenshotAndSharesTheStage()
     {
         Run(() =>
@@ -556,7 +556,7 @@ public class JobTests
         });
     }
 
-    [Fact] // job 25
+    [Fact]
     public void SchedulesNotificationsOnPhonesOnly()
     {
         Run(() =>
@@ -569,7 +569,7 @@ public class JobTests
         });
     }
 
-    [Fact] // job 26
+    [Fact]
     public void PlaysTheMusic()
     {
         Run(() =>
