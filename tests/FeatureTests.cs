@@ -12,7 +12,7 @@ using UnityEngine.UI;
 using Xunit;
 using static Fresh;
 
-public class JobTests
+public class FeatureTests
 {
     [Fact]
     public void StartsAtTheMainMenu()
