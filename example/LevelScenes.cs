@@ -30,13 +30,13 @@ public static class LevelScenes {
         // The canvas comes first: MenuManager looks it up in Awake. The config, MenuManager and
         // MissionManager share one object, as each looks up the others in Awake.
         canvas = Build.Obj("Canvas", null, "MenuCanvas");
-        GameObject obj = Build.Obj("Level");
-        obj.AddComponent<AudioSource>();
-        T config = Build.Add<T>(obj, "level", level, "generateLevel", generate, "passLevelClips", new[] { Prefabs.Clip(), Prefabs.Clip(), Prefabs.Clip() },
+        GameObject levelObject = Build.Obj("Level");
+        levelObject.AddComponent<AudioSource>();
+        T config = Build.Add<T>(levelObject, "level", level, "generateLevel", generate, "passLevelClips", new[] { Prefabs.Clip(), Prefabs.Clip(), Prefabs.Clip() },
             "chopper", Prefabs.ChopperSpawn(), "raft", Prefabs.Raft(), "levelBoundaryPrefab", Prefabs.Once("LevelBoundary", () => Prefabs.Asset("LevelBoundary")),
             "minWideness", 0f, "maxWideness", 2f, "chopperMinY", -3.5f);
-        Build.Add<MissionManager>(obj, "coinPrefab", Prefabs.Coins());
-        obj.AddComponent<MenuManager>();
+        Build.Add<MissionManager>(levelObject, "coinPrefab", Prefabs.Coins());
+        levelObject.AddComponent<MenuManager>();
         Menus(canvas, config);
         return config;
     }

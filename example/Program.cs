@@ -35,18 +35,18 @@ public static class Program {
 
     // Runs one typed command; false after quit.
     public static bool Command(string line) {
-        string[] a = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-        if (a.Length == 0) return true;
-        switch (a[0]) {
+        string[] words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0) return true;
+        switch (words[0]) {
             case "show": Show(); break;
-            case "click": Click(a[1]); break;
-            case "press": Press(a[1]); break;
+            case "click": Click(words[1]); break;
+            case "press": Press(words[1]); break;
             case "hold":
-                Hold(new Vector3(Number(a[1]), Number(a[2]), 0), Number(a[3]));
+                Hold(new Vector3(Number(words[1]), Number(words[2]), 0), Number(words[3]));
                 break;
-            case "touch": Engine.Collide(Named(a[1]), Named(a[2])); Frame(); break;
-            case "enter": Engine.Trigger(Named(a[1]), Named(a[2])); Frame(); break;
-            case "wait": Run(Number(a[1])); break;
+            case "touch": Engine.Collide(Named(words[1]), Named(words[2])); Frame(); break;
+            case "enter": Engine.Trigger(Named(words[1]), Named(words[2])); Frame(); break;
+            case "wait": Run(Number(words[1])); break;
             case "quit": return false;
             default: Console.WriteLine("unknown command: " + line); break;
         }
