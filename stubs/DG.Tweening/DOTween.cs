@@ -1,4 +1,4 @@
-// Stand-in for the DOTween tweening library (DG.Tweening): tweens advanced on the engine stand-in's frames by a hidden kept object.
+// Stand-in for the DOTween tweening library (DG.Tweening): tweens advanced on the engine stand-in's frames by an object kept across scene loads.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
