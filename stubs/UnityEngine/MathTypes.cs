@@ -47,7 +47,7 @@ namespace UnityEngine
         static System.Random rng = new System.Random();
 
         public static void InitState(int seed) { rng = new System.Random(seed); }
-        public static float value { get { return (float)rng.Next(0, 16777217) / 16777216f; } }
+        public static float value { get { return rng.Next(0, 16777217) / 16777216f; } }
         public static float Range(float min, float max) { return min + (max - min) * value; }
         public static int Range(int min, int max) { return max > min ? rng.Next(min, max) : min; }
     }
