@@ -182,7 +182,7 @@ namespace UnityEngine
         {
             if (i < 0) return true;
             if (parts[i].Length == 0 && i == 0) return t == null;
-            return t != null && t.name == parts[i] && (i == 0 ? true : PathMatches(t.parent, parts, i - 1));
+            return t != null && t.name == parts[i] && (i == 0 || PathMatches(t.parent, parts, i - 1));
         }
         public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
         public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
