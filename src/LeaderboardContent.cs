@@ -169,7 +169,7 @@ public class LeaderboardContent : MonoBehaviour {
 
         string scoreText;
         if (GetLevel(leaderboardId) == LevelConfig.Level.SURVIVAL) {
-            scoreText = LevelConfig.GetFormatedTime(score / 1000f);
+            scoreText = LevelConfig.GetFormattedTime(score / 1000f);
         } else {
             scoreText = score.ToString("D3");
         }

@@ -132,7 +132,7 @@ public abstract class LevelConfig : MonoBehaviour
 	{
 		get
 		{
-			return GetFormatedTime(stopwatchTimer);
+			return GetFormattedTime(stopwatchTimer);
 		}
 	}
 
@@ -140,11 +140,11 @@ public abstract class LevelConfig : MonoBehaviour
 	{
 		get
 		{
-			return GetFormatedTime(GlobalPlayerState.Instance.BestTime);
+			return GetFormattedTime(GlobalPlayerState.Instance.BestTime);
 		}
 	}
 
-	public static string GetFormatedTime(float time)
+	public static string GetFormattedTime(float time)
 	{
 		int seconds = (int)time % 60;
 		int minutes = (int)time / 60;

@@ -374,7 +374,7 @@ public class FeatureTests
             Assert.Equal(best, Saved.BestTime);
             Assert.Contains("Steam: leaderboard survival score " + Mathf.RoundToInt(best * 1000), Printed.ToString());
             Assert.False(Active("ContinueMenu"));
-            Assert.Equal("BEST TIME: " + LevelConfig.GetFormatedTime(best), Text("Best"));
+            Assert.Equal("BEST TIME: " + LevelConfig.GetFormattedTime(best), Text("Best"));
         });
     }
 

@@ -193,7 +193,7 @@ public class LevelRules
     [InlineData(3723.25f, "62:03:250")]
     public void FormatsTimeAsMinutesSecondsMilliseconds(float seconds, string text)
     {
-        Assert.Equal(text, LevelConfig.GetFormatedTime(seconds));
+        Assert.Equal(text, LevelConfig.GetFormattedTime(seconds));
     }
 
     [Theory]
