@@ -252,7 +252,7 @@ public class Human : MonoBehaviour
 
             if (playerLogic != null)
             {
-                playerLogic.OnLooseGrip(this);
+                playerLogic.OnLoseGrip(this);
             }
         }
     }

@@ -199,7 +199,7 @@ public class PlayerLogic : MonoBehaviour {
         }
     }
 
-    internal void OnLooseGrip(Human human)
+    internal void OnLoseGrip(Human human)
     {
         carrying = false;
     }
