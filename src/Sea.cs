@@ -16,7 +16,7 @@ public class Sea : MonoBehaviour {
 		ParticleSystem ps = splash.GetComponent<ParticleSystem>();
 
 		Rigidbody2D body = collider.GetComponent<Rigidbody2D>();
-		float velocity = body != null ? collider.GetComponent<Rigidbody2D>().velocity.magnitude : 2.5f;
+		float velocity = body != null ? body.velocity.magnitude : 2.5f;
 
 		ps.emissionRate *= velocity;
 
